@@ -1,0 +1,33 @@
+using Welririx.Core.Security;
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+
+using Welririx.Applets.Common.BaseView;
+using Welririx.Core;
+using Welririx.Core.Authentication;
+using Welririx.Core.Business;
+using Welririx.UI.Web;
+using Welririx.UI.Web.Controls;
+using Welririx.UI.Web.Events;
+
+namespace WaterMeterImportApplet
+{
+    /// <summary>
+    /// Code-behind for the exceptions tab control; it adds no behaviour of its own and Page_Load is
+    /// empty.
+    /// </summary>
+    public class WaterMeterImportSetupExceptionsTab : System.Web.UI.UserControl
+    {
+        #region Event Management
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+        #endregion
+    }
+}

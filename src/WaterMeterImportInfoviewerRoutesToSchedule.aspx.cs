@@ -1,0 +1,23 @@
+namespace Welririx.MeterManagement.Water
+{
+    using System;
+    using Welririx.Core;
+    using Welririx.Core.Exceptions;
+    using Welririx.Core.Business;
+    using Welririx.Core.Repository;
+    using Welririx.Helpers.Business;
+    using Welririx.UI.Web;
+    using Welririx.UI.Web.Controls;
+    
+
+    public partial class WaterMeterImportInfoviewerRoutesToSchedule : System.Web.UI.UserControl
+    {
+        /// <summary>
+        /// Nothing runs on load; the route selection grid has no code-behind logic here.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}

@@ -3,14 +3,11 @@ using System;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.Core.Data;
-using Welririx.Diagnostics;
 using Welririx.Resources;
 using Welririx.UI.Web;
-using Welririx.UI.Web.Commands;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
 using Welririx.Search;
-using Welririx.User.Authorization;
 
 #endregion
 

@@ -2,7 +2,6 @@ using Welririx.Billing;
 using Welririx.Core;
 using Welririx.Core.BatchProcessing;
 using Welririx.Core.Business;
-using Welririx.Core.Validation;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
@@ -598,7 +597,7 @@ namespace Welririx.MeterManagement.Water
                         m_WaterMeterImportTaskConditionConfig.IsProcessing = false;
                         m_WaterMeterImportTaskConditionConfig.ReadingImportScheduleKey = NullDefault.IntDefault;
                         // Reading the check box throws if its value is not a boolean.
-                        m_WaterMeterImportTaskConditionConfig.IsCycleBased = (bool)GetControlValContaining("chkCycleBased");
+                        m_WaterMeterImportTaskConditionConfig.IsCycleBased = (bool)GetControlValueContaining("chkCycleBased");
                     }
                 }
             }

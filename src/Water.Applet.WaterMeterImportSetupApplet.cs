@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using System.Data;
 using System.Data.SqlClient;
 
-using Welririx.CodeGeneration;
 using Welririx.Core;
 using Welririx.Core.Business;
 using Welririx.UI.Web;
@@ -366,10 +365,10 @@ namespace Welririx.MeterManagement.Water
         {
             Result l_Result = Result.Success;
 
-            DataTable l_dtDropDownItems;
+            DataTable l_dtDropDownItems = null;
 
             //  Populate ImportFileTemplate
-            l_Result += p_objReadingImportSetup.GetConfigItems(m_NODETEMPLATE, out l_dtDropDownItems);
+            l_Result += p_objReadingImportSetup.GetConfigItems(m_NODETEMPLATE, ref l_dtDropDownItems);
 
             if (l_Result.IsSuccess)
             {

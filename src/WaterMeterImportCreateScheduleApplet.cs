@@ -17,14 +17,10 @@ using Welririx.Core.BatchProcessing;
 using Welririx.Core.ConfigurationNew.Derived.BatchManager;
 using Welririx.Core.ConfigurationNew.Derived.MeterManagement;
 using Welririx.Core.ConfigurationNew;
-using Welririx.Core.SecurityNew;
 using Welririx.UI.Web;
-using Welririx.UI.Web.Applet;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
 using Welririx.Resources;
-using Welririx.Core.ServerApplication;
-using Welririx.Core.ServerApplication.Diagnostics;
 using Welririx.MeterManagement.WaterExport;
 
 namespace Welririx.MeterManagement.Water

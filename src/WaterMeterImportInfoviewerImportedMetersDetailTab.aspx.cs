@@ -2,11 +2,7 @@ namespace Welririx.MeterManagement.Water
 {
     using System;
     using Welririx.Core;
-    using Welririx.Core.Collections;
-    using Welririx.Core.Exceptions;
     using Welririx.Core.Business;
-    using Welririx.Core.Repository;
-    using Welririx.Helpers.Business;
     using Welririx.UI.Web;
     using Welririx.UI.Web.Controls;
     using Welririx.Billing;

@@ -5,7 +5,6 @@ namespace Welririx.MeterManagement.Water
     using System.Web.SessionState;
     using Welririx.Core;
     using Welririx.Core.Business;
-    using Welririx.Core.Exceptions;
     using Welririx.UI.Web;
     using Welririx.UI.Web.Controls;
     using Welririx.UI.Web.Events;

@@ -7,13 +7,10 @@ using System;
 #region Welririx Namespaces
 
 using Welririx.Core;
-using Welririx.Core.Security;
 using Welririx.UI.Web;
 using Welririx.Core.Business;
-using Welririx.CodeGeneration;
 using Welririx.UI.Web.Controls;
 using Welririx.UI.Web.Events;
-using Welririx.Applets.Common.BaseView;
 
 #endregion Welririx Namespaces
 

@@ -1,4 +1,3 @@
-using Welririx.Core.Security;
 using System;
 using System.Web;
 using System.Web.Security;
@@ -7,9 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 
-using Welririx.Applets.Common.BaseView;
 using Welririx.Core;
-using Welririx.Core.Authentication;
 using Welririx.Core.Business;
 using Welririx.UI.Web;
 using Welririx.UI.Web.Controls;

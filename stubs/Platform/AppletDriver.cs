@@ -59,6 +59,7 @@ namespace Welririx.UI.Web
 			string[] rest = words.Skip(1).ToArray();
 			m_Events.Clear();
 			m_ClosedCommands.Clear();
+			if (Current != null) Current.Page.Commands.Clear();
 			try
 			{
 				switch (words[0])
@@ -150,7 +151,8 @@ namespace Welririx.UI.Web
 			if (result.IsSuccess) result += Invoke(applet, p_Entry, p_Args ?? new object[0]);
 			if (applet.PendingViewUrl != null && m_Frames.Contains(frame))
 			{
-				applet.LoadView();
+				try { applet.LoadView(); }
+				catch (Exception) { m_Frames.Remove(frame); throw; }
 				result += applet.RunInitialLoad();
 				Binding.ComponentsToControls(applet);
 				m_Events.Add("opened " + p_Type.FullName + " with " + Describe(p_Args));

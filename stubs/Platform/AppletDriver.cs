@@ -152,6 +152,7 @@ namespace Welririx.UI.Web
 			{
 				applet.LoadView();
 				result += applet.RunInitialLoad();
+				if (result.IsSuccess) result += FillCurrentTabs(applet);
 				Binding.ComponentsToControls(applet);
 				m_Events.Add("opened " + p_Type.FullName + " with " + Describe(p_Args));
 			}
@@ -160,6 +161,23 @@ namespace Welririx.UI.Web
 				m_Frames.Remove(frame);
 				m_ClosedCommands.AddRange(applet.Page.Commands);
 				m_Events.Add(p_Type.FullName + " opened no view");
+			}
+			return result;
+		}
+
+		/// <summary>Runs the Method of each current tab page that is still empty, as the browser asks for
+		/// the content of the tab it shows; the page's id is the argument, its pane the source.</summary>
+		private static Result FillCurrentTabs(VisualApplet p_Applet)
+		{
+			Result result = Result.Success;
+			List<TabPage> filled = new List<TabPage>();
+			TabPane pane;
+			while (result.IsSuccess && (pane = p_Applet.AllControls().OfType<TabPane>().FirstOrDefault(p => p.Current != null && p.Current.Method.Length > 0
+				&& p.Current.Controls.Count == 0 && !filled.Contains(p.Current))) != null)
+			{
+				filled.Add(pane.Current);
+				p_Applet.VContext.SourceID = pane.ID;
+				result += Invoke(p_Applet, pane.Current.Method, new object[] { pane.Current.ID });
 			}
 			return result;
 		}

@@ -4,6 +4,7 @@ using Welririx.Core;
 using Welririx.Core.Data;
 using Welririx.UI.Web;
 
+// Every Host sets the process-wide settings and database, so no two tests may run at once.
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Welririx.MeterManagement.Water.Tests

@@ -2,8 +2,6 @@ using System.Linq;
 using Welririx.UI.Web.Controls;
 using Xunit;
 
-// Every Host sets the process-wide settings and database, so no two tests may run at once.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Welririx.MeterManagement.Water.Tests
 {

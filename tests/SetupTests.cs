@@ -2,7 +2,6 @@ using System.Linq;
 using Welririx.UI.Web.Controls;
 using Xunit;
 
-
 namespace Welririx.MeterManagement.Water.Tests
 {
 	public class SetupTests

@@ -183,14 +183,14 @@ namespace Welririx.MeterManagement.Water
 					// popup still opens but Save is disabled.
 					if (result.IsSuccess && !CurrentUser.HasAccess(8428))
 					{
-						result += EnableDisableNavigationButton("NavBarInstruction", "btnSave", false);
+						result += EnableDisableNavigationButton("NavBarInstruction", "btnSave", true);
 					}
 				}
 				else
 				{
 					if (result.IsSuccess && !CurrentUser.HasAccess(8427))
 					{
-						result += EnableDisableNavigationButton("NavBarInstruction", "btnSave", false);
+						result += EnableDisableNavigationButton("NavBarInstruction", "btnSave", true);
 					}
 				}
 			}

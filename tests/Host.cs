@@ -4,6 +4,9 @@ using Welririx.Core;
 using Welririx.Core.Data;
 using Welririx.UI.Web;
 
+// Every Host sets the one static settings and database, so tests must not run side by side.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Welririx.MeterManagement.Water.Tests
 {
 	/// <summary>A fresh database with the schema and the sample data, and a driver as the host has it.</summary>

@@ -659,11 +659,8 @@ namespace Welririx.MeterManagement.Water
 
 								if( objReadingImportSchedule != null )
 								{
-									// Routes are collected before the code checks run. If a later
-									// check fails, the routes have already been added to the
-									// component in CompList. A retry will add them again for a new
-									// schedule.
-									results += GetReadingImportExportRoutesToSave( objReadingImportSchedule );
+									// Its routes are collected after the code checks below, so a
+									// retry after a failed check does not add them again.
 								}
 								else
 								{
@@ -704,6 +701,8 @@ namespace Welririx.MeterManagement.Water
 										
 										if( objReadingExportSchedule != null )
 										{
+											results += GetReadingImportExportRoutesToSave( objReadingImportSchedule );
+
 											// Load Schedule Time  details
 											results += LoadTimeSheduleDetails( objReadingImportSchedule );
 											

@@ -217,7 +217,8 @@ namespace Welririx.UI.Web
 		public Result Click(string p_Control, params object[] p_Args)
 		{
 			VisualApplet applet = Open();
-			WebControl control = applet.FindControl(p_Control) as WebControl;
+			// A grid column's link is clicked by the column's ID, the args naming its row.
+			WebControl control = applet.FindControl(p_Control) as WebControl ?? applet.AllControls().OfType<Grid>().Select(g => g.Columns[p_Control]).FirstOrDefault(c => c != null);
 			if (control == null) return new Result(this, 63, ResultSeverity.Error, "No control " + p_Control);
 			if (!control.Enabled || !control.Visible) return new Result(this, 64, ResultSeverity.Error, p_Control + " is disabled");
 			if (control.Method.Length == 0) return new Result(this, 65, ResultSeverity.Error, p_Control + " runs nothing");

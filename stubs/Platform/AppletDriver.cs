@@ -156,6 +156,7 @@ namespace Welririx.UI.Web
 				result += applet.RunInitialLoad();
 				if (result.IsSuccess) result += FillCurrentTabs(applet);
 				Binding.ComponentsToControls(applet);
+				DisableButtons(applet);
 				m_Events.Add("opened " + p_Type.FullName + " with " + Describe(p_Args));
 			}
 			else if (m_Frames.Contains(frame) && applet.View == null)
@@ -165,6 +166,16 @@ namespace Welririx.UI.Web
 				m_Events.Add(p_Type.FullName + " opened no view");
 			}
 			return result;
+		}
+
+		/// <summary>Disables or enables the buttons the page's commands name, as the browser does.</summary>
+		private static void DisableButtons(VisualApplet p_Applet)
+		{
+			foreach (CmdSetInternalButtonDisabled command in p_Applet.Page.Commands.OfType<CmdSetInternalButtonDisabled>())
+			{
+				WebControl button = p_Applet.FindControl(command.ButtonName) as WebControl;
+				if (button != null) button.Enabled = !command.Disabled;
+			}
 		}
 
 		/// <summary>Runs the Method of each current tab page that is still empty, as the browser asks for
@@ -215,7 +226,7 @@ namespace Welririx.UI.Web
 			p_Applet.VContext.SourceID = p_Source;
 			Binding.ControlsToComponents(p_Applet);
 			Result result = p_Handler();
-			if (m_Frames.Any(f => f.Applet == p_Applet)) Binding.ComponentsToControls(p_Applet);
+			if (m_Frames.Any(f => f.Applet == p_Applet)) { Binding.ComponentsToControls(p_Applet); DisableButtons(p_Applet); }
 			m_OpenBox = p_Applet.Page.Commands.OfType<CmdShowMessageBox>().LastOrDefault(b => b.OnAnswer != null) ?? m_OpenBox;
 			return result;
 		}

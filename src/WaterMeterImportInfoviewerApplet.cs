@@ -87,7 +87,7 @@ namespace Welririx.MeterManagement.Water
 		private const string m_CYCLEMETERIMPORTTabPane = "tpCycleMeterImport";
 		private const string m_RERUNROUTESTabPane = "tpRerunRoutes";
 
-		private const string m_SCHEDULEDATETIMEEditBox = "ebScheduleDateTime";
+		private const string m_SCHEDULEDATETIMEEditBox = "ebScheduleStartDateTime";
 
 		private const string m_RUNDURATIONLabel = "lblRunDuration";
 		private const string m_EXCEPTIONMETERSLabel = "lblExceptionMeters";
@@ -430,6 +430,7 @@ namespace Welririx.MeterManagement.Water
 			if(p_objKeys.Length > 0)
 			{
 				returnResult += base.FillTab(this.VContext.SourceID, Converter.CastToString(p_objKeys[0]), PagePath + "/" + m_RERUNHISTORYTabPage);
+				returnResult += SwapView(GetDecoratedName(m_READINGIMPORTRERUNROUTESUserControlContainer), PagePath + "/" + m_RERUNROUTESHISTORYEPage);
 			}
 
 			if(returnResult.IsSuccess)
@@ -1194,7 +1195,7 @@ namespace Welririx.MeterManagement.Water
 			else
 			{
 				returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
-					"Unable to find EditBox control named ebScheduleDateTime in" 
+					"Unable to find EditBox control named ebScheduleStartDateTime in" 
 					+" DisableAndHideScheduleRunRerunControls()");
 			}
 
@@ -1410,7 +1411,7 @@ namespace Welririx.MeterManagement.Water
 			{
 				if(!p_objReadingExportSchedule.IsConcatRoutesToOneFile)
 				{
-					strnewSplitted = strSplittedFileName[0].ToString().Split('_');
+					strnewSplitted = p_sExportMeterOutputFileName.Split('_');
 					if (strnewSplitted[0] != null)
 					{
                         strRouteId = strnewSplitted[0].ToString();
@@ -1636,7 +1637,7 @@ namespace Welririx.MeterManagement.Water
 
                                 strExportFileName,
 
-								objReadingImportRoute.ImportFileName,
+								GetImportFileName(objReadingImportSchedule, objReadingImportRoute, strExportFileName),
 								objReadingImportRoute.LatestReadingImportRouteDetail.Status,
 								objReadingImportRoute.LatestReadingImportRouteDetail.ImportedMeters,
 								objReadingImportRoute.LatestReadingImportRouteDetail.ExceptionMeters,
@@ -2599,7 +2600,7 @@ namespace Welririx.MeterManagement.Water
 			p_bIsValidScheduleDateTime = p_dtValidScheduleDateTime.VerifyScheduleDate( ref p_dtValidScheduleDateTime ).IsSuccess;
 			if(!p_bIsValidScheduleDateTime)
 			{
-				returnResult += DisplayMessage(m_INVALIDSCHEDULEDATETIME, NullDefault.StringDefault,
+				returnResult += DisplayMessage(m_INVALIDSCHEDULEDATETIME, m_PAGETITLE,
 					NullDefault.StringDefault, NullDefault.StringDefault, NullDefault.StringDefault);
 			}
 			return returnResult;

@@ -4,7 +4,7 @@ namespace Welririx.MeterManagement.Water
     {
         protected global::Welririx.UI.Web.Controls.GroupArea gaRoutesSection;
         protected global::Welririx.UI.Web.Controls.CheckBox chkConcatenateRoutesToOneFile;
-        protected global::Welririx.UI.Web.Controls.Grid gdRoute;
+        protected global::Welririx.UI.Web.Controls.Grid gdRerunRoute;
         protected global::Welririx.UI.Web.Controls.GridColumn gcRouteKey;
         protected global::Welririx.UI.Web.Controls.GridColumn gcRouteId;
         protected global::Welririx.UI.Web.Controls.GridColumn gcExportFileName;

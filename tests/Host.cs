@@ -4,6 +4,9 @@ using Welririx.Core;
 using Welririx.Core.Data;
 using Welririx.UI.Web;
 
+// Every Host switches the one process-wide settings and database, so test classes must not run at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Welririx.MeterManagement.Water.Tests
 {
 	/// <summary>A fresh database with the schema and the sample data, and a driver as the host has it.</summary>

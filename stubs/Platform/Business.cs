@@ -32,6 +32,7 @@ namespace Welririx.Core.Business
 		{
 			if (p_Value == null || p_Value is DBNull) return NullDefault.IntDefault;
 			if (p_Value is Enum) return Convert.ToInt32(p_Value);
+			if (p_Value is double || p_Value is float || p_Value is decimal) { try { return (int)Convert.ToDecimal(p_Value); } catch (Exception) { return NullDefault.IntDefault; } }
 			int result;
 			if (p_Value is IConvertible && !(p_Value is string)) { try { return Convert.ToInt32(p_Value); } catch (Exception) { return NullDefault.IntDefault; } }
 			return int.TryParse(CastToString(p_Value).Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out result) ? result : NullDefault.IntDefault;

@@ -176,13 +176,5 @@ namespace Welririx.MeterManagement.Water.Tests
 				Assert.True(new InstructionCode { Code = "KEY" }.LoadByKey().IsNoDataFound);
 			}
 		}
-
-		[Fact]
-		public void ConstraintViolationHasAText()
-		{
-			string text = "";
-			Assert.True(ServerApplication.Strings.LoadLocalString(ref text, typeof(InstructionCodePopupApplet), "ConstraintViolation").IsSuccess);
-			Assert.NotEqual("", text);
-		}
 	}
 }

@@ -83,6 +83,9 @@ namespace Welririx.MeterManagement.Water.Tests
 				host.Run("click gcSelectImportFile 4");
 				Assert.Contains("opened Welririx.Core.DataInput.DirectoryFileSearchApplet with \"C:\\MeterImport\", \"True\", \"RELATIVEPATH\"", host.Driver.Events);
 				host.Run(@"return other.txt C:\Other\other.txt");
+				host.Run("click btnImportDirectoryPath");
+				Assert.Contains("opened Welririx.Core.DataOutput.DirectoryFolderPathSearchApplet with \"C:\\MeterImport\"", host.Driver.Events);
+				host.Run(@"return D:\Other");
 				host.Run("select gdRoute 2,4");
 
 				string screen = host.Run("click btSchedule");
@@ -93,7 +96,7 @@ namespace Welririx.MeterManagement.Water.Tests
 				ReadingImportSchedule schedule = LoadSchedule(LastScheduleKey());
 				Assert.Equal(4, schedule.ReadingImportScheduleKey);
 				Assert.Equal(2, schedule.ReadingExportSchedule.ReadingExportScheduleKey);
-				Assert.Equal(new object[] { false, true, "MTRREAD", "WTRUTIL", 1, @"C:\MeterImport\", "StandardMeterReading.xml", false, true, "operator" },
+				Assert.Equal(new object[] { false, true, "MTRREAD", "WTRUTIL", 1, @"D:\Other\", "StandardMeterReading.xml", false, true, "operator" },
 					new object[] { schedule.IsSelfImport, schedule.IsCycleBased, schedule.SenderCode, schedule.ReceiverCode, schedule.ImportRunNumber,
 						schedule.ImportDirectoryPath, schedule.ImportFileTemplate, schedule.IsResolveServiceRequest, schedule.IsRejectPriorMeterRead, schedule.AddedBy });
 				Assert.Equal(new[]
@@ -183,15 +186,15 @@ namespace Welririx.MeterManagement.Water.Tests
 		}
 
 		[Theory]
-		[InlineData(true, "2,3,4", "The meter reading import has been scheduled.", 0)]
-		[InlineData(true, "2,3", "Every exported route must be selected and have an import file.", -1)]
-		[InlineData(false, "2,3", "The meter reading import has been scheduled.", 1)]
-		[InlineData(false, "", "Select at least one route to import.", -1)]
-		public void PartialImportIsAllowedOnlyWhenTheSetupDoesNotForceAllRoutes(bool p_Force, string p_Selected, string p_Message, int p_Excluded)
+		[InlineData(true, "click lblClear;click lblSelect", "The meter reading import has been scheduled.", 0)]
+		[InlineData(true, "select gdRoute 2,3", "Every exported route must be selected and have an import file.", -1)]
+		[InlineData(false, "select gdRoute 2,3", "The meter reading import has been scheduled.", 1)]
+		[InlineData(false, "click lblClear", "Select at least one route to import.", -1)]
+		public void PartialImportIsAllowedOnlyWhenTheSetupDoesNotForceAllRoutes(bool p_Force, string p_Commands, string p_Message, int p_Excluded)
 		{
 			using (Host host = OpenExportBased(p_Force))
 			{
-				host.Run(p_Selected.Length > 0 ? "select gdRoute " + p_Selected : "unselect gdRoute");
+				foreach (string command in p_Commands.Split(';')) host.Run(command);
 				host.Run("click btSchedule");
 				Assert.Equal(p_Message, Message(host));
 				if (p_Excluded < 0) Assert.Equal(3, LastScheduleKey());

@@ -106,6 +106,18 @@ namespace Welririx.MeterManagement.Water.Tests
 		}
 
 		[Fact]
+		public void RescheduleWithAnEmptyDateStartsNow()
+		{
+			using (Host host = NewHost())
+			{
+				DateTime before = DateTime.Now.AddSeconds(-1);
+				Run(host, "open WaterMeterImportInfoviewerApplet 3", "click tabRoutes", "set ebScheduleStartDateTime \"\"", "click btnOk");
+				Assert.Contains("closed Welririx.MeterManagement.Water.WaterMeterImportInfoviewerApplet handing back \"Save\"", host.Driver.Events);
+				Assert.InRange(Convert.ToDateTime(Scalar("SELECT StartingDate FROM Schedule WHERE ScheduleKey = 3")), before, DateTime.Now);
+			}
+		}
+
+		[Fact]
 		public void RerunSavesTheSelectedRoutesAndShowsThePendingRun()
 		{
 			using (Host host = NewHost())

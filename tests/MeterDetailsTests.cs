@@ -30,10 +30,10 @@ namespace Welririx.MeterManagement.Water.Tests
 				Assert.Equal("tbpExceptionMeters", host.Driver.Control<TabPane>("tpMeterDetails").Current.ID);
 				Assert.Equal("Meter M-29999 is not on route RT200", Column(host, "gdExceptionMeters", "gcErrDesc"));
 
-				host.Run("call OnAccountPop 1000056789");
+				host.Run("click gcAccountNo 1000056789");
 				Assert.Equal("opened Welririx.Billing.AccountInformationViewerApplet with \"6\"", host.Driver.Events.Single());
 				host.Run("return");
-				host.Run("call OnClickMeterReading 5006");
+				host.Run("click gcReadingKey 5006");
 				Assert.Equal("opened Welririx.AssetManagement.ManageWMTRReadingApplet with \"0\", \"5006\"", host.Driver.Events.Single());
 			}
 		}

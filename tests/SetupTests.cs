@@ -37,7 +37,7 @@ namespace Welririx.MeterManagement.Water.Tests
 				Assert.Contains(host.Driver.Commands.OfType<CmdSetFocus>(), c => c.ControlId == template.ClientID);
 
 				host.Run("click btnImportDirectoryPath");
-				Assert.Contains("opened Welririx.Core.DataOutput.DirectoryFolderPathSearchApplet with \"\"", host.Driver.Events);
+				Assert.Contains("opened Welririx.Core.DataOutput.DirectoryFolderPathSearchApplet with null", host.Driver.Events);
 				host.Run("return /data/imports");
 				host.Run("set ddImportFileTemplate HandheldReader.xml");
 				host.Run("set chkRejectPriorMeterRead false");

@@ -1,6 +1,7 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="Welririx.MeterManagement.Water.WaterMeterImportCreateScheduleOptionTab" %>
 <wx:GroupArea ID="gaFile" runat="server" Title="File">
   <wx:EditBox ID="ebImportDirectoryPath" runat="server" LabelText="Import Directory Path" DataField="ReadingImportSchedule.ImportDirectoryPath" />
+  <wx:Button ID="btnImportDirectoryPath" runat="server" Text="..." Method="OnClickExportDirectoryPath" />
   <wx:DropDownBox ID="ddImportFileTemplate" runat="server" Title="Import File Template" DataField="ReadingImportSchedule.ImportFileTemplate" />
   <wx:EditBox ID="ebSenderCode" runat="server" LabelText="Sender Code" DataField="ReadingImportSchedule.SenderCode" />
   <wx:EditBox ID="ebReceiverCode" runat="server" LabelText="Receiver Code" DataField="ReadingImportSchedule.ReceiverCode" />

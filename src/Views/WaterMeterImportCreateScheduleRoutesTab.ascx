@@ -13,6 +13,8 @@
     <wx:GridColumn ID="gcCycleImportType" runat="server" Title="Type" />
     <wx:GridColumn ID="gcDirectoryPath" runat="server" Title="Directory" />
   </wx:Grid>
+  <wx:Label ID="lblSelect" runat="server" Text="Select All" Method="OnClickSelectRoutesToSchedule" />
+  <wx:Label ID="lblClear" runat="server" Text="Clear All" Method="OnClickDeSelectedRoutesToSchedule" />
   <wx:EditBox ID="ebSchduleDate" runat="server" LabelText="Schedule Date" Title="Schedule Date" Required="true" />
   <wx:Button ID="btSchedule" runat="server" Text="Schedule" Method="OnClickScheduleButton" />
 </wx:GroupArea>

@@ -8,5 +8,5 @@
 <wx:NavigationBar ID="nbReadingImportRoutes" runat="server">
   <wx:Button ID="btnPrevious" Text="Previous" Method="InfoPreviousButtonClicked" runat="server" />
   <wx:Button ID="btnNext" Text="Next" Method="InfoNextButtonClicked" runat="server" />
-  <wx:Button ID="btnClose" Text="Close" runat="server" />
+  <wx:Button ID="btnClose" Text="Close" Method="InfoCloseButtonClicked" runat="server" />
 </wx:NavigationBar>

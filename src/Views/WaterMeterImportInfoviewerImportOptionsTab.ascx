@@ -7,7 +7,7 @@
 </wx:GroupArea>
 <wx:GroupArea ID="gaProcessOptions" Title="Process Options" runat="server">
   <wx:CheckBox ID="chkResolveServiceRequest" Title="Resolve service requests" DataField="ReadingImportSchedule.IsResolveServiceRequest" runat="server" />
-  <wx:CheckBox ID="chkDoNotFlagMeters" Title="Do not flag meters" runat="server" />
+  <wx:CheckBox ID="chkDoNotFlagMeters" Title="Do not flag meters" DataField="ReadingImportSchedule.IsRejectNonExportedRoute" runat="server" />
 </wx:GroupArea>
 <wx:GroupArea ID="gaExceptionMeters" Title="Exception Meters" runat="server">
   <wx:CheckBox ID="chkRejectMeters" Title="Reject meters with a prior reading" DataField="ReadingImportSchedule.IsRejectPriorMeterRead" runat="server" />

@@ -6,12 +6,12 @@
     <wx:GridColumn ID="gcAccountKey" runat="server" HideAlways="true" />
     <wx:GridColumn ID="gcAssetKey" runat="server" HideAlways="true" />
     <wx:GridColumn ID="gcMeterID" runat="server" Title="Meter ID" DataField="MeterId" />
-    <wx:GridColumn ID="gcAccountNo" runat="server" Title="Account No." DataField="AccountNumber" />
+    <wx:GridColumn ID="gcAccountNo" runat="server" Title="Account No." DataField="AccountNumber" Method="OnAccountPop" />
     <wx:GridColumn ID="gcAddress" runat="server" Title="Address" DataField="Address" />
     <wx:GridColumn ID="gcPosition" runat="server" HideAlways="true" />
     <wx:GridColumn ID="gcRouteID" runat="server" Title="Route ID" DataField="RouteId" />
     <wx:GridColumn ID="gcSequenceNo" runat="server" Title="Sequence No." DataField="SequenceNumber" />
     <wx:GridColumn ID="gcUnitType" runat="server" Title="Unit Type" DataField="UnitType" />
-    <wx:GridColumn ID="gcReadingKey" runat="server" Title="Reading" DataField="ReadingKey" />
+    <wx:GridColumn ID="gcReadingKey" runat="server" Title="Reading" DataField="ReadingKey" Method="OnClickMeterReading" />
   </wx:Grid>
 </wx:GroupArea>

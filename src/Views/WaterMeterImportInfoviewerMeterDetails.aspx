@@ -7,5 +7,5 @@
   <wx:Button ID="btnPrevious" runat="server" Text="Previous" Method="InfoPreviousButtonClicked" />
   <wx:Button ID="btnNext" runat="server" Text="Next" Method="InfoNextButtonClicked" />
   <wx:Button ID="btnSpacer" runat="server" />
-  <wx:Button ID="btnClose" runat="server" Text="Close" />
+  <wx:Button ID="btnClose" runat="server" Text="Close" Method="InfoCloseButtonClicked" />
 </wx:NavigationBar>

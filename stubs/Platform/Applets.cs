@@ -289,6 +289,9 @@ namespace Welririx.UI.Web
 
 		public virtual Result InfoPreviousButtonClicked(object p_Key, bool p_WindowClosed) { return MoveTo(p_Key); }
 
+		/// <summary>The viewer's Close button: ends the viewer.</summary>
+		public Result InfoCloseButtonClicked() { return CloseView(); }
+
 		/// <summary>Sets the key on the viewed component and loads it.</summary>
 		private Result MoveTo(object p_Key)
 		{
@@ -326,7 +329,7 @@ namespace Welririx.UI.Web
 			{
 				PropertyInfo property;
 				object target = Target(p_Applet, control.DataField, out property);
-				if (target != null && property.CanWrite) property.SetValue(target, ViewLoader.ChangeType(control.Value, property.PropertyType), null);
+				if (target != null && property.CanWrite) property.SetValue(target, ViewLoader.ChangeType(control.Value ?? NullDefault.StringDefault, property.PropertyType), null);
 			}
 		}
 
@@ -340,7 +343,7 @@ namespace Welririx.UI.Web
 				PropertyInfo property;
 				object target = Target(p_Applet, control.DataField, out property);
 				if (target == null) continue;
-				if (control.SetByApplet && property.CanWrite) property.SetValue(target, ViewLoader.ChangeType(control.Value, property.PropertyType), null);
+				if (control.SetByApplet && property.CanWrite) property.SetValue(target, ViewLoader.ChangeType(control.Value ?? NullDefault.StringDefault, property.PropertyType), null);
 				else control.Value = property.GetValue(target, null);
 			}
 			foreach (WebControl control in p_Applet.AllControls().OfType<WebControl>()) control.SetByApplet = false;

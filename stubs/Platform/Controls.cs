@@ -42,7 +42,8 @@ namespace Welririx.UI.Web.Controls
 		/// <summary>The caption shown beside the box.</summary>
 		public string LabelText { get; set; } = "";
 		public string Text { get { return m_Text; } set { m_Text = value ?? ""; SetByApplet = true; } }
-		public override object Value { get { return Text; } set { Text = value is DateTime && (DateTime)value == DateTime.MinValue ? "" : Converter.CastToString(value); } }
+		/// <summary>An empty box reads as null, as the platform's edit box hands it back.</summary>
+		public override object Value { get { return Text.Length == 0 ? null : Text; } set { Text = value is DateTime && (DateTime)value == DateTime.MinValue ? "" : Converter.CastToString(value); } }
 	}
 
 	public class CheckBox : WebControl

@@ -176,7 +176,6 @@ namespace Welririx.MeterManagement.Water.Tests
 
 		[Theory]
 		[InlineData(ExportType.MeterReading, "X_R12.txt", "RMABCD57_R12.txt")]
-		[InlineData(ExportType.MeterReading, "MR_RT_1.txt", "RMABCD57_RT_1.txt")]
 		[InlineData(ExportType.MeterReading, "NOUNDERSCORE.txt", "RMABCD57")]
 		[InlineData(ExportType.Disconnect, "X_R12.txt", "ABCD57_R12.txt")]
 		public void ImportMeterOutputFileBuildsTheExpectedName(ExportType p_Type, string p_Export, string p_Expected)

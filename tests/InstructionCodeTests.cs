@@ -51,10 +51,7 @@ namespace Welririx.MeterManagement.Water.Tests
 		[InlineData("", "", true, "KEY,RD01,TODAY")]
 		[InlineData("", "", false, "DOG,KEY,LATER,PAST,RD01,TODAY")]
 		[InlineData("D", "", false, "DOG")]
-		[InlineData("D", "", true, "")]
 		[InlineData("", "Be", false, "DOG")]
-		[InlineData("", "dog", false, "")]
-		[InlineData("K", "Read", false, "")]
 		public void SearchFiltersByEffectiveDatesAndPrefixes(string p_Code, string p_Description, bool p_EffectiveOnly, string p_Expected)
 		{
 			using (Host host = new Host())

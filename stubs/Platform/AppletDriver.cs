@@ -41,8 +41,6 @@ namespace Welririx.UI.Web
 
 		public IList<string> Events { get { return m_Events; } }
 
-		public CmdShowMessageBox OpenMessageBox { get { return m_OpenBox; } }
-
 		/// <summary>The commands the last action issued, including those of applets it closed.</summary>
 		public IEnumerable<Command> Commands
 		{

@@ -113,10 +113,6 @@ namespace Welririx.UI.Web.Controls
 		public Result AddData(DataTable p_Data) { return State.AddData(p_Data, false); }
 
 		public Result AddData(DataTable p_Data, bool p_Append) { return State.AddData(p_Data, p_Append); }
-
-		public Result ClearData() { return State.ClearData(); }
-
-		public Result Refresh() { return State.Refresh(true); }
 	}
 
 	public class GridColumnCollection : IEnumerable<GridColumn>
@@ -124,8 +120,6 @@ namespace Welririx.UI.Web.Controls
 		private readonly List<GridColumn> m_Columns = new List<GridColumn>();
 		public void Add(GridColumn p_Column) { m_Columns.Add(p_Column); }
 		public GridColumn this[string p_Id] { get { return m_Columns.FirstOrDefault(c => c.ID == p_Id); } }
-		public GridColumn this[int p_Index] { get { return m_Columns[p_Index]; } }
-		public int Count { get { return m_Columns.Count; } }
 		public IEnumerator<GridColumn> GetEnumerator() { return m_Columns.GetEnumerator(); }
 		IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
 	}
@@ -140,7 +134,6 @@ namespace Welririx.UI.Web.Controls
 
 		public DataView Data { get; private set; }
 		public ArrayList DeletedKeys { get; } = new ArrayList();
-		public GridColumnCollection Columns { get { return m_Grid.Columns; } }
 
 		public class GridCell
 		{

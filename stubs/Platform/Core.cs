@@ -17,12 +17,11 @@ namespace Welririx.Core
 		public long Code { get; private set; }
 		public ResultSeverity Severity { get; private set; }
 		public string Message { get; private set; }
-		public object Source { get; private set; }
 		public bool IsNoDataFound { get; private set; }
 
 		public Result(object p_Source, long p_Code, ResultSeverity p_Severity, string p_Message)
 		{
-			Source = p_Source; Code = p_Code; Severity = p_Severity; Message = p_Message ?? "";
+			Code = p_Code; Severity = p_Severity; Message = p_Message ?? "";
 		}
 
 		public Result(long p_Code, ResultSeverity p_Severity, string p_Message) : this(null, p_Code, p_Severity, p_Message) { }

@@ -15,7 +15,7 @@ using Welririx.UI.Web.Controls;
 
 namespace Welririx.Search
 {
-	public enum ComparisonOperator { Equal, NotEqual, GreaterThan, LargeThanEqual, LessThan, LessThanEqual, IS, StartsWith }
+	public enum ComparisonOperator { GreaterThan, LargeThanEqual, LessThanEqual, IS, StartsWith }
 
 	public enum Concatinator { AND, OR }
 
@@ -76,12 +76,9 @@ namespace Welririx.Search
 			p_Values.Add(m_Value);
 			switch (m_Operator)
 			{
-				case ComparisonOperator.NotEqual: return column + " <> " + parameter;
 				case ComparisonOperator.GreaterThan: return column + " > " + parameter;
 				case ComparisonOperator.LargeThanEqual: return column + " >= " + parameter;
-				case ComparisonOperator.LessThan: return column + " < " + parameter;
-				case ComparisonOperator.LessThanEqual: return column + " <= " + parameter;
-				default: return column + " = " + parameter;
+				default: return column + " <= " + parameter;
 			}
 		}
 	}

@@ -1,6 +1,6 @@
-// Stand-in for the platform's configuration: one XML settings file (the module's Settings.xml
-// unless WELRIRIX_SETTINGS names another) with the database path, the user and the rights granted,
-// the batch manager's default server and the configuration enums. Not the real platform.
+// Stand-in for the platform's configuration: one XML settings file (the module's Settings.xml)
+// with the database path, the user and the rights granted, the batch manager's default server and
+// the configuration enums. Not the real platform.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -22,8 +22,7 @@ namespace Welririx.Core
 			{
 				if (s_Current == null)
 				{
-					string path = Environment.GetEnvironmentVariable("WELRIRIX_SETTINGS");
-					s_Current = Load(string.IsNullOrEmpty(path) ? Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings.xml") : path);
+					s_Current = Load(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Settings.xml"));
 				}
 				return s_Current;
 			}

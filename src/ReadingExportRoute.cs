@@ -4,6 +4,9 @@ using Welririx.Core.Business;
 
 namespace Welririx.MeterManagement.Water
 {
+	/// <summary>
+	/// A route of a reading export schedule.
+	/// </summary>
 	public interface IReadingExportRoute : IComponent
 	{
 		int ReadingExportRouteKey { get; set; }
@@ -19,43 +22,83 @@ namespace Welririx.MeterManagement.Water
 	/// </summary>
 	public class ReadingExportRoute : Component, IReadingExportRoute
 	{
+		#region Declarations
 		private Route m_Route;
 		private readonly ReadingExportRouteDetail m_LatestReadingExportRouteDetail = new ReadingExportRouteDetail();
 		private ReadingImportRoute m_LinkedReadingImportRoute;
+		#endregion
 
+		#region Public Properties
 		public int ReadingExportRouteKey { get; set; }
 		public bool HaveBeenOverWrittenFlag { get; set; }
-		public Route Route { get { return m_Route ?? (m_Route = new Route()); } }
-		public IReadingExportRouteDetail LatestReadingExportRouteDetail { get { return m_LatestReadingExportRouteDetail; } }
-		public IReadingImportRoute LinkedReadingImportRoute { get { return m_LinkedReadingImportRoute ?? (m_LinkedReadingImportRoute = new ReadingImportRoute()); } }
-
-		/// <summary>Loads the route by its key with its route and latest file, and the linked import
-		/// route when asked; nothing is loaded for a key of 1 or less.</summary>
-		internal Result LoadByKey(bool p_WithLinkedRoute)
+		public Route Route
 		{
-			if (ReadingExportRouteKey <= 1) return Result.Success;
-			DataTable table;
-			Result result = Query("SELECT * FROM ReadingExportRoute WHERE ReadingExportRouteKey = @p0", out table, ReadingExportRouteKey);
-			if (!result.IsSuccess || table.Rows.Count == 0) return result;
-			return Fill(table.Rows[0], p_WithLinkedRoute);
+			get
+			{
+				return m_Route ?? (m_Route = new Route());
+			}
 		}
-
-		internal Result Fill(DataRow p_Row, bool p_WithLinkedRoute)
+		public IReadingExportRouteDetail LatestReadingExportRouteDetail
 		{
-			ReadingExportRouteKey = Converter.CastToInt(p_Row["ReadingExportRouteKey"]);
-			HaveBeenOverWrittenFlag = Converter.CastToBool(p_Row["HaveBeenOverWrittenFlag"]);
-			Route.RouteKey = Converter.CastToInt(p_Row["RouteKey"]);
-			IsLoaded = true;
-			Result result = Route.RouteKey > 1 ? Route.LoadByKey() : Result.Success;
-			result += m_LatestReadingExportRouteDetail.LoadLatest(ReadingExportRouteKey);
-			if (p_WithLinkedRoute)
+			get
+			{
+				return m_LatestReadingExportRouteDetail;
+			}
+		}
+		public IReadingImportRoute LinkedReadingImportRoute
+		{
+			get
+			{
+				return m_LinkedReadingImportRoute ?? (m_LinkedReadingImportRoute = new ReadingImportRoute());
+			}
+		}
+		#endregion
+
+		#region Internal Methods
+		/// <summary>
+		/// Loads the route by its key with its route and latest file, and the linked import route
+		/// when asked; nothing is loaded for a key of 1 or less.
+		/// </summary>
+		internal Result LoadByKey(bool p_bWithLinkedRoute)
+		{
+			Result results = Result.Success;
+			if (ReadingExportRouteKey > 1)
 			{
 				DataTable table;
-				result += Query("SELECT * FROM ReadingImportRoute WHERE ReadingExportRouteKey = @p0 ORDER BY ReadingImportRouteKey DESC LIMIT 1",
-					out table, ReadingExportRouteKey);
-				if (table.Rows.Count > 0) ((ReadingImportRoute)LinkedReadingImportRoute).Fill(table.Rows[0]);
+				results += Query("SELECT * FROM ReadingExportRoute WHERE ReadingExportRouteKey = @p0", out table, ReadingExportRouteKey);
+				if (results.IsSuccess && table.Rows.Count > 0)
+				{
+					results = Fill(table.Rows[0], p_bWithLinkedRoute);
+				}
 			}
-			return result;
+			return results;
 		}
+
+		/// <summary>
+		/// Fills the route from its row and loads its route and latest file, and the linked import
+		/// route when asked.
+		/// </summary>
+		internal Result Fill(DataRow p_drRow, bool p_bWithLinkedRoute)
+		{
+			Result results = Result.Success;
+			ReadingExportRouteKey = Converter.CastToInt(p_drRow["ReadingExportRouteKey"]);
+			HaveBeenOverWrittenFlag = Converter.CastToBool(p_drRow["HaveBeenOverWrittenFlag"]);
+			Route.RouteKey = Converter.CastToInt(p_drRow["RouteKey"]);
+			IsLoaded = true;
+			results += Route.RouteKey > 1 ? Route.LoadByKey() : Result.Success;
+			results += m_LatestReadingExportRouteDetail.LoadLatest(ReadingExportRouteKey);
+			if (p_bWithLinkedRoute)
+			{
+				DataTable table;
+				results += Query("SELECT * FROM ReadingImportRoute WHERE ReadingExportRouteKey = @p0 ORDER BY ReadingImportRouteKey DESC LIMIT 1",
+					out table, ReadingExportRouteKey);
+				if (table.Rows.Count > 0)
+				{
+					((ReadingImportRoute)LinkedReadingImportRoute).Fill(table.Rows[0]);
+				}
+			}
+			return results;
+		}
+		#endregion
 	}
 }

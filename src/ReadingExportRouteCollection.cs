@@ -5,27 +5,38 @@ using Welririx.Core.Business;
 
 namespace Welririx.MeterManagement.Water
 {
+	/// <summary>
+	/// The routes of one reading export schedule.
+	/// </summary>
 	public interface IReadingExportRouteCollection : IComponent, IEnumerable
 	{
 	}
 
-	/// <summary>The routes of one reading export schedule.</summary>
+	/// <summary>
+	/// The routes of one reading export schedule.
+	/// </summary>
 	public class ReadingExportRouteCollection : ComponentCollection, IReadingExportRouteCollection
 	{
-		internal Result Load(int p_ReadingExportScheduleKey)
+		#region Internal Methods
+		/// <summary>
+		/// Loads the routes of the export schedule, each with its linked import route.
+		/// </summary>
+		internal Result Load(int p_iReadingExportScheduleKey)
 		{
+			Result results = Result.Success;
 			DataTable table;
 			Clear();
-			Result result = Query("SELECT * FROM ReadingExportRoute WHERE ReadingExportScheduleKey = @p0 ORDER BY ReadingExportRouteKey",
-				out table, p_ReadingExportScheduleKey);
+			results += Query("SELECT * FROM ReadingExportRoute WHERE ReadingExportScheduleKey = @p0 ORDER BY ReadingExportRouteKey",
+				out table, p_iReadingExportScheduleKey);
 			foreach (DataRow row in table.Rows)
 			{
 				ReadingExportRoute route = new ReadingExportRoute { CurrentUser = CurrentUser };
-				result += route.Fill(row, true);
-				result += Add(route);
+				results += route.Fill(row, true);
+				results += Add(route);
 			}
-			IsLoaded = result.IsSuccess;
-			return result;
+			IsLoaded = results.IsSuccess;
+			return results;
 		}
+		#endregion
 	}
 }

@@ -6,6 +6,7 @@ namespace Welririx.MeterManagement.Water
 	/// </summary>
 	public class WaterMeterImportTaskCondition
 	{
+		#region Public Properties
 		public string ImportDirectoryPath { get; set; }
 		public string ImportFileTemplate { get; set; }
 		public bool RejectPriorMeterRead { get; set; }
@@ -13,5 +14,6 @@ namespace Welririx.MeterManagement.Water
 		public bool IsCycleBased { get; set; }
 		public bool IsProcessing { get; set; }
 		public int ReadingImportScheduleKey { get; set; }
+		#endregion
 	}
 }

@@ -5,6 +5,9 @@ using Welririx.Core.Business;
 
 namespace Welririx.MeterManagement.Water
 {
+	/// <summary>
+	/// One run of a reading import schedule.
+	/// </summary>
 	public interface IReadingImportActivity : IComponent
 	{
 		int ReadingImportActivityKey { get; }
@@ -25,8 +28,11 @@ namespace Welririx.MeterManagement.Water
 	/// </summary>
 	public class ReadingImportActivity : Component, IReadingImportActivity
 	{
+		#region Declarations
 		private readonly ReadingImportRouteDetailCollection m_ReadingImportRouteDetails = new ReadingImportRouteDetailCollection();
+		#endregion
 
+		#region Public Properties
 		public int ReadingImportActivityKey { get; set; }
 		public DateTime StartDateTime { get; set; }
 		public DateTime StopDateTime { get; set; }
@@ -35,23 +41,36 @@ namespace Welririx.MeterManagement.Water
 		public int RunNumber { get; set; }
 		public int RerunNumber { get; set; }
 		public string AddedBy { get; set; } = NullDefault.StringDefault;
-		public IReadingImportRouteDetailCollection ReadingImportRouteDetails { get { return m_ReadingImportRouteDetails; } }
-
-		/// <summary>Fills the activity from its row and loads its route details.</summary>
-		internal Result Fill(DataRow p_Row)
+		public IReadingImportRouteDetailCollection ReadingImportRouteDetails
 		{
-			ReadingImportActivityKey = Converter.CastToInt(p_Row["ReadingImportActivityKey"]);
-			StartDateTime = Converter.CastToDateTime(p_Row["StartDateTime"]);
-			StopDateTime = Converter.CastToDateTime(p_Row["StopDateTime"]);
-			FileName = Converter.CastToString(p_Row["FileName"]);
-			Status = (ImportMeterStatus)Converter.CastToInt(p_Row["Status"]);
-			RunNumber = Converter.CastToInt(p_Row["RunNumber"]);
-			RerunNumber = Converter.CastToInt(p_Row["RerunNumber"]);
-			AddedBy = Converter.CastToString(p_Row["AddedBy"]);
+			get
+			{
+				return m_ReadingImportRouteDetails;
+			}
+		}
+		#endregion
+
+		#region Internal Methods
+		/// <summary>
+		/// Fills the activity from its row and loads its route details.
+		/// </summary>
+		internal Result Fill(DataRow p_drRow)
+		{
+			Result results = Result.Success;
+			ReadingImportActivityKey = Converter.CastToInt(p_drRow["ReadingImportActivityKey"]);
+			StartDateTime = Converter.CastToDateTime(p_drRow["StartDateTime"]);
+			StopDateTime = Converter.CastToDateTime(p_drRow["StopDateTime"]);
+			FileName = Converter.CastToString(p_drRow["FileName"]);
+			Status = (ImportMeterStatus)Converter.CastToInt(p_drRow["Status"]);
+			RunNumber = Converter.CastToInt(p_drRow["RunNumber"]);
+			RerunNumber = Converter.CastToInt(p_drRow["RerunNumber"]);
+			AddedBy = Converter.CastToString(p_drRow["AddedBy"]);
 			IsLoaded = true;
 			m_ReadingImportRouteDetails.CurrentUser = CurrentUser;
 			m_ReadingImportRouteDetails.ReadingImportActivity = ReadingImportActivityKey;
-			return m_ReadingImportRouteDetails.Load();
+			results += m_ReadingImportRouteDetails.Load();
+			return results;
 		}
+		#endregion
 	}
 }

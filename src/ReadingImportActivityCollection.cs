@@ -5,28 +5,39 @@ using Welririx.Core.Business;
 
 namespace Welririx.MeterManagement.Water
 {
+	/// <summary>
+	/// The activities of one reading import schedule.
+	/// </summary>
 	public interface IReadingImportActivityCollection : IComponent, IEnumerable
 	{
 		int Count { get; }
 	}
 
-	/// <summary>The activities of one reading import schedule, earliest first.</summary>
+	/// <summary>
+	/// The activities of one reading import schedule, earliest first.
+	/// </summary>
 	public class ReadingImportActivityCollection : ComponentCollection, IReadingImportActivityCollection
 	{
-		internal Result Load(int p_ReadingImportScheduleKey)
+		#region Internal Methods
+		/// <summary>
+		/// Loads the activities of the given schedule, each with its route details.
+		/// </summary>
+		internal Result Load(int p_iReadingImportScheduleKey)
 		{
 			DataTable table;
+			Result results = Result.Success;
 			Clear();
-			Result result = Query("SELECT * FROM ReadingImportActivity WHERE ReadingImportScheduleKey = @p0 ORDER BY StartDateTime, ReadingImportActivityKey",
-				out table, p_ReadingImportScheduleKey);
+			results += Query("SELECT * FROM ReadingImportActivity WHERE ReadingImportScheduleKey = @p0 ORDER BY StartDateTime, ReadingImportActivityKey",
+				out table, p_iReadingImportScheduleKey);
 			foreach (DataRow row in table.Rows)
 			{
 				ReadingImportActivity activity = new ReadingImportActivity { CurrentUser = CurrentUser };
-				result += activity.Fill(row);
-				result += Add(activity);
+				results += activity.Fill(row);
+				results += Add(activity);
 			}
-			IsLoaded = result.IsSuccess;
-			return result;
+			IsLoaded = results.IsSuccess;
+			return results;
 		}
+		#endregion
 	}
 }

@@ -9,6 +9,7 @@ namespace Welririx.MeterManagement.Water
 	/// </summary>
 	public class ReadingImportMeterDetail : Component
 	{
+		#region Public Properties
 		public int ReadingImportMeterDetailKey { get; set; }
 		public string MeterId { get; set; } = NullDefault.StringDefault;
 		public string AccountNumber { get; set; } = NullDefault.StringDefault;
@@ -19,20 +20,26 @@ namespace Welririx.MeterManagement.Water
 		public string ExceptionType { get; set; } = NullDefault.StringDefault;
 		public string ErrorDescription { get; set; } = NullDefault.StringDefault;
 		public int ReadingKey { get; set; }
+		#endregion
 
-		internal void Fill(DataRow p_Row)
+		#region Internal Methods
+		/// <summary>
+		/// Fills the meter detail from its row.
+		/// </summary>
+		internal void Fill(DataRow p_drRow)
 		{
-			ReadingImportMeterDetailKey = Converter.CastToInt(p_Row["ReadingImportMeterDetailKey"]);
-			MeterId = Converter.CastToString(p_Row["MeterId"]);
-			AccountNumber = Converter.CastToString(p_Row["AccountNumber"]);
-			Address = Converter.CastToString(p_Row["Address"]);
-			RouteId = Converter.CastToString(p_Row["RouteId"]);
-			SequenceNumber = Converter.CastToInt(p_Row["SequenceNumber"]);
-			UnitType = Converter.CastToString(p_Row["UnitType"]);
-			ExceptionType = Converter.CastToString(p_Row["ExceptionType"]);
-			ErrorDescription = Converter.CastToString(p_Row["ErrorDescription"]);
-			ReadingKey = Converter.CastToInt(p_Row["ReadingKey"]);
+			ReadingImportMeterDetailKey = Converter.CastToInt(p_drRow["ReadingImportMeterDetailKey"]);
+			MeterId = Converter.CastToString(p_drRow["MeterId"]);
+			AccountNumber = Converter.CastToString(p_drRow["AccountNumber"]);
+			Address = Converter.CastToString(p_drRow["Address"]);
+			RouteId = Converter.CastToString(p_drRow["RouteId"]);
+			SequenceNumber = Converter.CastToInt(p_drRow["SequenceNumber"]);
+			UnitType = Converter.CastToString(p_drRow["UnitType"]);
+			ExceptionType = Converter.CastToString(p_drRow["ExceptionType"]);
+			ErrorDescription = Converter.CastToString(p_drRow["ErrorDescription"]);
+			ReadingKey = Converter.CastToInt(p_drRow["ReadingKey"]);
 			IsLoaded = true;
 		}
+		#endregion
 	}
 }

@@ -5,41 +5,64 @@ using Welririx.Core.Business;
 
 namespace Welririx.MeterManagement.Water
 {
+	/// <summary>
+	/// The imported or exception meters of an import activity or of one of its routes.
+	/// </summary>
 	public interface IReadingImportMeterDetailCollection : IComponent, IEnumerable
 	{
-		Result LoadMetersForActivity(int p_ReadingImportActivityKey, bool p_IsImported);
-		Result LoadMetersForRouteDetail(int p_ReadingImportRouteDetailKey, bool p_IsImported);
+		Result LoadMetersForActivity(int p_iReadingImportActivityKey, bool p_bIsImported);
+		Result LoadMetersForRouteDetail(int p_iReadingImportRouteDetailKey, bool p_bIsImported);
 	}
 
-	/// <summary>The imported meters, or the exception meters, of an import activity or of one route
-	/// of it, in route and sequence order.</summary>
+	/// <summary>
+	/// The imported meters, or the exception meters, of an import activity or of one route of it,
+	/// in route and sequence order.
+	/// </summary>
 	public class ReadingImportMeterDetailCollection : ComponentCollection, IReadingImportMeterDetailCollection
 	{
-		public Result LoadMetersForActivity(int p_ReadingImportActivityKey, bool p_IsImported)
+		#region Public Methods
+		/// <summary>
+		/// Loads the imported, or the exception, meters of all routes of the given activity.
+		/// </summary>
+		public Result LoadMetersForActivity(int p_iReadingImportActivityKey, bool p_bIsImported)
 		{
-			return Load("ReadingImportRouteDetailKey IN (SELECT ReadingImportRouteDetailKey FROM ReadingImportRouteDetail WHERE ReadingImportActivityKey = @p0)",
-				p_ReadingImportActivityKey, p_IsImported);
+			Result results = Result.Success;
+			results += Load("ReadingImportRouteDetailKey IN (SELECT ReadingImportRouteDetailKey FROM ReadingImportRouteDetail WHERE ReadingImportActivityKey = @p0)",
+				p_iReadingImportActivityKey, p_bIsImported);
+			return results;
 		}
 
-		public Result LoadMetersForRouteDetail(int p_ReadingImportRouteDetailKey, bool p_IsImported)
+		/// <summary>
+		/// Loads the imported, or the exception, meters of the given route detail.
+		/// </summary>
+		public Result LoadMetersForRouteDetail(int p_iReadingImportRouteDetailKey, bool p_bIsImported)
 		{
-			return Load("ReadingImportRouteDetailKey = @p0", p_ReadingImportRouteDetailKey, p_IsImported);
+			Result results = Result.Success;
+			results += Load("ReadingImportRouteDetailKey = @p0", p_iReadingImportRouteDetailKey, p_bIsImported);
+			return results;
 		}
+		#endregion
 
-		private Result Load(string p_Where, int p_Key, bool p_IsImported)
+		#region Private Methods
+		/// <summary>
+		/// Loads the meters that match the given condition, the imported or the exception ones.
+		/// </summary>
+		private Result Load(string p_sWhere, int p_iKey, bool p_bIsImported)
 		{
 			DataTable table;
+			Result results = Result.Success;
 			Clear();
-			Result result = Query("SELECT * FROM ReadingImportMeterDetail WHERE " + p_Where + " AND IsException = @p1 ORDER BY RouteId, SequenceNumber, ReadingImportMeterDetailKey",
-				out table, p_Key, !p_IsImported);
+			results += Query("SELECT * FROM ReadingImportMeterDetail WHERE " + p_sWhere + " AND IsException = @p1 ORDER BY RouteId, SequenceNumber, ReadingImportMeterDetailKey",
+				out table, p_iKey, !p_bIsImported);
 			foreach (DataRow row in table.Rows)
 			{
 				ReadingImportMeterDetail meter = new ReadingImportMeterDetail { CurrentUser = CurrentUser };
 				meter.Fill(row);
-				result += Add(meter);
+				results += Add(meter);
 			}
-			IsLoaded = result.IsSuccess;
-			return result;
+			IsLoaded = results.IsSuccess;
+			return results;
 		}
+		#endregion
 	}
 }

@@ -5,33 +5,45 @@ using Welririx.Core.Business;
 
 namespace Welririx.MeterManagement.Water
 {
+	/// <summary>
+	/// The route details of one import activity.
+	/// </summary>
 	public interface IReadingImportRouteDetailCollection : IComponent, IEnumerable
 	{
 		int ReadingImportActivity { get; set; }
 		Result Load();
 	}
 
-	/// <summary>The route details of the import activity whose key is in ReadingImportActivity.</summary>
+	/// <summary>
+	/// The route details of the import activity whose key is in ReadingImportActivity.
+	/// </summary>
 	public class ReadingImportRouteDetailCollection : ComponentCollection, IReadingImportRouteDetailCollection
 	{
+		#region Public Properties
 		public int ReadingImportActivity { get; set; }
+		#endregion
 
-		/// <summary>Loads the activity's route details, each with its route; none is a success.</summary>
+		#region Public Methods
+		/// <summary>
+		/// Loads the activity's route details, each with its route; none is a success.
+		/// </summary>
 		public Result Load()
 		{
 			DataTable table;
+			Result results = Result.Success;
 			Clear();
-			Result result = Query("SELECT * FROM ReadingImportRouteDetail WHERE ReadingImportActivityKey = @p0 ORDER BY ReadingImportRouteDetailKey",
+			results += Query("SELECT * FROM ReadingImportRouteDetail WHERE ReadingImportActivityKey = @p0 ORDER BY ReadingImportRouteDetailKey",
 				out table, ReadingImportActivity);
 			foreach (DataRow row in table.Rows)
 			{
 				ReadingImportRouteDetail detail = new ReadingImportRouteDetail { CurrentUser = CurrentUser };
 				detail.Fill(row);
-				result += detail.LoadChildren(null);
-				result += Add(detail);
+				results += detail.LoadChildren(null);
+				results += Add(detail);
 			}
-			IsLoaded = result.IsSuccess;
-			return result;
+			IsLoaded = results.IsSuccess;
+			return results;
 		}
+		#endregion
 	}
 }

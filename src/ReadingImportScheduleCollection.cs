@@ -5,33 +5,43 @@ using Welririx.Core.Business;
 
 namespace Welririx.MeterManagement.Water
 {
+	/// <summary>
+	/// A collection of reading import schedules, as the applets use it.
+	/// </summary>
 	public interface IReadingImportScheduleCollection : IComponent, IEnumerable
 	{
 		int Count { get; }
-		object this[int p_Index] { get; }
-		Result Add(object p_ReadingImportSchedule);
-		Result LoadReadingImportSchedule(int p_ScheduleKey);
+		object this[int p_iIndex] { get; }
+		Result Add(object p_objReadingImportSchedule);
+		Result LoadReadingImportSchedule(int p_iScheduleKey);
 	}
 
-	/// <summary>Reading import schedules, such as those a batch schedule runs.</summary>
+	/// <summary>
+	/// Reading import schedules, such as those a batch schedule runs.
+	/// </summary>
 	public class ReadingImportScheduleCollection : ComponentCollection, IReadingImportScheduleCollection
 	{
-		/// <summary>Loads, each whole, the import schedules that run on the batch schedule.</summary>
-		public Result LoadReadingImportSchedule(int p_ScheduleKey)
+		#region Public Methods
+		/// <summary>
+		/// Loads, each whole, the import schedules that run on the batch schedule.
+		/// </summary>
+		public Result LoadReadingImportSchedule(int p_iScheduleKey)
 		{
 			DataTable table;
 			Clear();
-			Result result = Query("SELECT ReadingImportScheduleKey FROM ReadingImportSchedule WHERE ScheduleKey = @p0 ORDER BY ReadingImportScheduleKey",
-				out table, p_ScheduleKey);
+			Result results = Result.Success;
+			results += Query("SELECT ReadingImportScheduleKey FROM ReadingImportSchedule WHERE ScheduleKey = @p0 ORDER BY ReadingImportScheduleKey",
+				out table, p_iScheduleKey);
 			foreach (DataRow row in table.Rows)
 			{
 				ReadingImportSchedule schedule = new ReadingImportSchedule { CurrentUser = CurrentUser };
 				schedule.ReadingImportScheduleKey = Converter.CastToInt(row["ReadingImportScheduleKey"]);
-				result += schedule.LoadByKey();
-				result += Add(schedule);
+				results += schedule.LoadByKey();
+				results += Add(schedule);
 			}
-			IsLoaded = result.IsSuccess;
-			return result;
+			IsLoaded = results.IsSuccess;
+			return results;
 		}
+		#endregion
 	}
 }

@@ -5,6 +5,9 @@ using Welririx.Core.Business;
 
 namespace Welririx.MeterManagement.Water
 {
+	/// <summary>
+	/// The default options of reading imports, as the applets and views use them.
+	/// </summary>
 	public interface IReadingImportSetup : IComponent
 	{
 		int ReadingImportSetupKey { get; set; }
@@ -21,7 +24,7 @@ namespace Welririx.MeterManagement.Water
 		string ReceiverCode { get; set; }
 		Result CreateReadingImportSetup();
 		Result ModifyReadingImportSetup();
-		Result GetConfigItems(string p_Node, ref DataTable p_Items);
+		Result GetConfigItems(string p_sNode, ref DataTable p_dtblItems);
 	}
 
 	/// <summary>
@@ -30,6 +33,7 @@ namespace Welririx.MeterManagement.Water
 	/// </summary>
 	public class ReadingImportSetup : Component, IReadingImportSetup
 	{
+		#region Public Properties
 		public int ReadingImportSetupKey { get; set; }
 		public ImportType ImportType { get; set; }
 		public bool IsShowFileOpenDialog { get; set; }
@@ -42,49 +46,36 @@ namespace Welririx.MeterManagement.Water
 		public string ImportFileTemplate { get; set; } = NullDefault.StringDefault;
 		public string SenderCode { get; set; } = NullDefault.StringDefault;
 		public string ReceiverCode { get; set; } = NullDefault.StringDefault;
+		#endregion
 
-		internal void Fill(DataRow p_Row)
-		{
-			ReadingImportSetupKey = Converter.CastToInt(p_Row["ReadingImportSetupKey"]);
-			ImportType = (ImportType)Converter.CastToInt(p_Row["ImportType"]);
-			IsShowFileOpenDialog = Converter.CastToBool(p_Row["IsShowFileOpenDialog"]);
-			IsRejectNonExportedRoute = Converter.CastToBool(p_Row["IsRejectNonExportedRoute"]);
-			IsForceExportSelection = Converter.CastToBool(p_Row["IsForceExportSelection"]);
-			IsResolveServiceRequest = Converter.CastToBool(p_Row["IsResolveServiceRequest"]);
-			IsProcessReadyToBill = Converter.CastToBool(p_Row["IsProcessReadyToBill"]);
-			IsRejectPriorMeterRead = Converter.CastToBool(p_Row["IsRejectPriorMeterRead"]);
-			ImportDirectoryPath = Converter.CastToString(p_Row["ImportDirectoryPath"]);
-			ImportFileTemplate = Converter.CastToString(p_Row["ImportFileTemplate"]);
-			SenderCode = Converter.CastToString(p_Row["SenderCode"]);
-			ReceiverCode = Converter.CastToString(p_Row["ReceiverCode"]);
-			IsLoaded = true;
-		}
-
+		#region Public Methods
+		/// <summary>
+		/// Stores the setup as a new row and takes the new key.
+		/// </summary>
 		public Result CreateReadingImportSetup()
 		{
-			Result result = Execute("INSERT INTO ReadingImportSetup (ImportType, IsShowFileOpenDialog, IsRejectNonExportedRoute, IsForceExportSelection, " +
+			Result results = Result.Success;
+			results += Execute("INSERT INTO ReadingImportSetup (ImportType, IsShowFileOpenDialog, IsRejectNonExportedRoute, IsForceExportSelection, " +
 				"IsResolveServiceRequest, IsProcessReadyToBill, IsRejectPriorMeterRead, ImportDirectoryPath, ImportFileTemplate, SenderCode, ReceiverCode) " +
 				"VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7, @p8, @p9, @p10)", Values());
-			if (result.IsSuccess)
+			if (results.IsSuccess)
 			{
 				ReadingImportSetupKey = LastInsertKey();
 				IsLoaded = true;
 			}
-			return result;
+			return results;
 		}
 
+		/// <summary>
+		/// Saves the setup over its stored row.
+		/// </summary>
 		public Result ModifyReadingImportSetup()
 		{
-			return Execute("UPDATE ReadingImportSetup SET ImportType = @p0, IsShowFileOpenDialog = @p1, IsRejectNonExportedRoute = @p2, IsForceExportSelection = @p3, " +
+			Result results = Result.Success;
+			results += Execute("UPDATE ReadingImportSetup SET ImportType = @p0, IsShowFileOpenDialog = @p1, IsRejectNonExportedRoute = @p2, IsForceExportSelection = @p3, " +
 				"IsResolveServiceRequest = @p4, IsProcessReadyToBill = @p5, IsRejectPriorMeterRead = @p6, ImportDirectoryPath = @p7, ImportFileTemplate = @p8, " +
 				"SenderCode = @p9, ReceiverCode = @p10 WHERE ReadingImportSetupKey = @p11", Values());
-		}
-
-		/// <summary>The columns in the order of the INSERT and UPDATE above, the key last.</summary>
-		private object[] Values()
-		{
-			return new object[] { ImportType, IsShowFileOpenDialog, IsRejectNonExportedRoute, IsForceExportSelection, IsResolveServiceRequest,
-				IsProcessReadyToBill, IsRejectPriorMeterRead, ImportDirectoryPath, ImportFileTemplate, SenderCode, ReceiverCode, ReadingImportSetupKey };
+			return results;
 		}
 
 		/// <summary>
@@ -92,12 +83,13 @@ namespace Welririx.MeterManagement.Water
 		/// import file templates) as a table with the columns "id" and "value"; no rows when the
 		/// configuration has no such enum.
 		/// </summary>
-		public Result GetConfigItems(string p_Node, ref DataTable p_Items)
+		public Result GetConfigItems(string p_sNode, ref DataTable p_dtblItems)
 		{
+			Result results = Result.Success;
 			DataTable items = new DataTable();
 			items.Columns.Add("id", typeof(string));
 			items.Columns.Add("value", typeof(string));
-			IList<KeyValuePair<string, string>> values = Settings.Current.GetEnum("MeterManagement", p_Node);
+			IList<KeyValuePair<string, string>> values = Settings.Current.GetEnum("MeterManagement", p_sNode);
 			if (values != null)
 			{
 				foreach (KeyValuePair<string, string> value in values)
@@ -105,8 +97,42 @@ namespace Welririx.MeterManagement.Water
 					items.Rows.Add(value.Key, value.Value);
 				}
 			}
-			p_Items = items;
-			return Result.Success;
+			p_dtblItems = items;
+			return results;
 		}
+		#endregion
+
+		#region Internal Methods
+		/// <summary>
+		/// Fills the setup from a row of table ReadingImportSetup and marks it loaded.
+		/// </summary>
+		internal void Fill(DataRow p_drRow)
+		{
+			ReadingImportSetupKey = Converter.CastToInt(p_drRow["ReadingImportSetupKey"]);
+			ImportType = (ImportType)Converter.CastToInt(p_drRow["ImportType"]);
+			IsShowFileOpenDialog = Converter.CastToBool(p_drRow["IsShowFileOpenDialog"]);
+			IsRejectNonExportedRoute = Converter.CastToBool(p_drRow["IsRejectNonExportedRoute"]);
+			IsForceExportSelection = Converter.CastToBool(p_drRow["IsForceExportSelection"]);
+			IsResolveServiceRequest = Converter.CastToBool(p_drRow["IsResolveServiceRequest"]);
+			IsProcessReadyToBill = Converter.CastToBool(p_drRow["IsProcessReadyToBill"]);
+			IsRejectPriorMeterRead = Converter.CastToBool(p_drRow["IsRejectPriorMeterRead"]);
+			ImportDirectoryPath = Converter.CastToString(p_drRow["ImportDirectoryPath"]);
+			ImportFileTemplate = Converter.CastToString(p_drRow["ImportFileTemplate"]);
+			SenderCode = Converter.CastToString(p_drRow["SenderCode"]);
+			ReceiverCode = Converter.CastToString(p_drRow["ReceiverCode"]);
+			IsLoaded = true;
+		}
+		#endregion
+
+		#region Private Methods
+		/// <summary>
+		/// The columns in the order of the INSERT and UPDATE above, the key last.
+		/// </summary>
+		private object[] Values()
+		{
+			return new object[] { ImportType, IsShowFileOpenDialog, IsRejectNonExportedRoute, IsForceExportSelection, IsResolveServiceRequest,
+				IsProcessReadyToBill, IsRejectPriorMeterRead, ImportDirectoryPath, ImportFileTemplate, SenderCode, ReceiverCode, ReadingImportSetupKey };
+		}
+		#endregion
 	}
 }

@@ -19,7 +19,6 @@ namespace Welririx.MeterManagement.Water
 	public class ReadingExportActivity : Component, IReadingExportActivity
 	{
 		#region Public Properties
-		public int ReadingExportActivityKey { get; set; }
 		public string FileName { get; set; } = NullDefault.StringDefault;
 		#endregion
 
@@ -35,7 +34,6 @@ namespace Welririx.MeterManagement.Water
 				"ORDER BY ReadingExportActivityKey DESC LIMIT 1", out table, p_iReadingExportScheduleKey);
 			if (results.IsSuccess && table.Rows.Count > 0)
 			{
-				ReadingExportActivityKey = Converter.CastToInt(table.Rows[0]["ReadingExportActivityKey"]);
 				FileName = Converter.CastToString(table.Rows[0]["FileName"]);
 				IsLoaded = true;
 			}

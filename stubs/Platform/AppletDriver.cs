@@ -21,7 +21,6 @@ namespace Welririx.UI.Web
 		{
 			public VisualApplet Applet;
 			public string Moniker;
-			public object[] Args;
 			public EventDelegate OnClose;
 		}
 
@@ -36,7 +35,7 @@ namespace Welririx.UI.Web
 		/// <summary>The open applet of this module, or null.</summary>
 		public VisualApplet Current { get { Frame top = m_Frames.LastOrDefault(); return top == null ? null : top.Applet; } }
 
-		/// <summary>The moniker and args of the open applet of another module, or null.</summary>
+		/// <summary>The moniker of the open applet of another module, or null.</summary>
 		public string OpenExternal { get { Frame top = m_Frames.LastOrDefault(); return top == null || top.Applet != null ? null : top.Moniker; } }
 
 		public IList<string> Events { get { return m_Events; } }
@@ -134,7 +133,7 @@ namespace Welririx.UI.Web
 		{
 			Type type = ServerApplication.FindType(p_Moniker);
 			if (type != null && typeof(VisualApplet).IsAssignableFrom(type)) return Start(type, p_OnClose, p_Args, "InitView");
-			m_Frames.Add(new Frame { Moniker = p_Moniker, Args = p_Args ?? new object[0], OnClose = p_OnClose });
+			m_Frames.Add(new Frame { Moniker = p_Moniker, OnClose = p_OnClose });
 			m_Events.Add("opened " + p_Moniker + " with " + Describe(p_Args));
 			return Result.Success;
 		}
@@ -143,7 +142,7 @@ namespace Welririx.UI.Web
 		{
 			VisualApplet applet = (VisualApplet)Activator.CreateInstance(p_Type);
 			applet.Driver = this;
-			Frame frame = new Frame { Applet = applet, Moniker = p_Type.FullName, Args = p_Args, OnClose = p_OnClose };
+			Frame frame = new Frame { Applet = applet, Moniker = p_Type.FullName, OnClose = p_OnClose };
 			m_Frames.Add(frame);
 			Result result = applet.RunSetDefaultValues();
 			if (result.IsSuccess) result += Invoke(applet, p_Entry, p_Args ?? new object[0]);

@@ -16,7 +16,7 @@ using WebUI = System.Web.UI;
 
 namespace Welririx.UI.Web
 {
-	public enum WindowOptions { Plain, Resizable }
+	public enum WindowOptions { Plain }
 
 	/// <summary>The components of an applet, each under an id.</summary>
 	public class ComponentList
@@ -48,7 +48,6 @@ namespace Welririx.UI.Web
 		internal string ViewUrl { get; private set; }
 		internal WebUI.Control View { get; private set; }
 		internal string WindowTitle { get; private set; } = "";
-		internal EventDelegate OnClosed { get; set; }
 
 		/// <summary>The folder of the views; the module's views sit in Views beside the program.</summary>
 		protected string PagePath { get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Views"); } }

@@ -279,7 +279,7 @@ namespace Welririx.UI.Web.Controls
 	public class CmdShowMessageBox : Command
 	{
 		public enum MessageBoxType { OK, YESNO }
-		public enum MessageBoxButton { YES, NO, OK }
+		public enum MessageBoxButton { NO, OK }
 
 		public string Title { get; }
 		public string Message { get; }

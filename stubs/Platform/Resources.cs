@@ -6,7 +6,7 @@ using Welririx.Core;
 
 namespace Welririx.Resources
 {
-	public enum WeekOfMonth { First = 1, Second = 2, Third = 3, Fourth = 4, Last = 5 }
+	public enum WeekOfMonth { First = 1 }
 
 	public class Strings
 	{

@@ -1106,10 +1106,9 @@ namespace Welririx.MeterManagement.Water
 											Converter.CastToInt( dr[ "gcImportExportRouteKey" ] ) )
 										{
 											objRoute.IsRerunAllowed = true;
-											// On the edit path, the selection flag is assigned
-											// directly, the opposite of the new-schedule path
-											// above. A selected row is set as excluded here.
-											objRoute.IsExcludeFromImport = bIsRerun;
+											// As on the new-schedule path, an unselected row is
+											// excluded from the import.
+											objRoute.IsExcludeFromImport = !bIsRerun;
 											objRoute.ImportFileName = 
 												Converter.CastToString( dr[ m_IMPORTFILENAMEGridColumn ] );
 
@@ -1415,7 +1414,7 @@ namespace Welririx.MeterManagement.Water
 						objReadingImportRoute.LatestReadingImportRouteDetail.Status,				
 						"Import File",       
 						objReadingImportRoute.IsExcludeFromImport,
-						"Auto",
+						objReadingImportRoute.CycleImportType.ToString(),
 						objReadingImportRoute.DirectoryPath
 					} );
 			}

@@ -1039,7 +1039,7 @@ namespace Welririx.MeterManagement.Water
 						returnResult += ValidateSpecialCharacters(objReadingImportSchedule, out booleanIsInvalid);
 						if(returnResult.IsSuccess && !booleanIsInvalid)
 						{
-							SetReadingImportRoutesToSchedule(objReadingImportSchedule, false, initialValidSchedule);
+							returnResult += SetReadingImportRoutesToSchedule(objReadingImportSchedule, false, initialValidSchedule);
 						}
 					}
 					else
@@ -1384,7 +1384,7 @@ namespace Welririx.MeterManagement.Water
 			Result returnResult = Result.Success;
 			foreach(int intEObj in p_alIncludedInImport)
 			{	
-				if(intEObj > 1)
+				if(intEObj > NullDefault.IntDefault)
 				{
 					p_gdRoutesToSchedule.State.SelectRowByKey(intEObj, true);
 				}
@@ -2182,11 +2182,11 @@ namespace Welririx.MeterManagement.Water
 		/// <summary>
 		/// Final checks before saving. When the setup forces export selection, the import is not a
 		/// self import and every route allows rerun, all rows must be selected and all must have a
-		/// file. Otherwise at least one selected route with a file is required. Saving and closing
-		/// happen only when both flags end up true.
+		/// file. Otherwise at least one selected route with a file is required. Setting the run time,
+		/// saving and closing happen only when both flags end up true.
 		/// </summary>
 		private Result SaveImportReSchedule(IReadingImportSchedule p_objReadingImportSchedule, GridState p_gsRoutes,
-			bool p_bIsValidImportFileFound, bool p_bIsRouteSelected, bool p_bIsScheduleForRerun)
+			bool p_bIsValidImportFileFound, bool p_bIsRouteSelected, bool p_bIsScheduleForRerun, DateTime p_dtValidScheduleDateTime)
 		{
 			Result returnResult =  Result.Success;
 
@@ -2251,6 +2251,7 @@ namespace Welririx.MeterManagement.Water
 				{
 					if(p_bIsValidImportFileFound)
 					{
+						SetReadingImportTimeSchedule(p_objReadingImportSchedule, p_dtValidScheduleDateTime);
 						returnResult += p_objReadingImportSchedule.ReScheduleImport();
 						if(returnResult.IsSuccess)
 						{
@@ -2355,8 +2356,8 @@ namespace Welririx.MeterManagement.Water
 		}
 
 		/// <summary>
-		/// Copies the selected grid rows onto the schedule's import routes, sets the new run time,
-		/// reports routes that could not be rerun, then validates and saves. In first-time mode an
+		/// Copies the selected grid rows onto the schedule's import routes, reports routes that could
+		/// not be rerun, then validates, sets the new run time and saves. In first-time mode an
 		/// unselected route is marked excluded. In rerun mode an unselected route keeps its
 		/// previous settings.
 		/// </summary>
@@ -2487,10 +2488,6 @@ namespace Welririx.MeterManagement.Water
 						}
 					}
 
-					// The run time is set before the save checks, so it is applied even when the
-					// save is refused below.
-					SetReadingImportTimeSchedule(p_objReadingImportSchedule, p_dtValidScheduleDateTime);
-
 					if (p_bIsScheduleForRerun && sbRoutesAlreadyScheduled.Length > NullDefault.IntDefault)
 					{
                         // Drops the trailing comma. For example "R1,R2," becomes "R1,R2" before it
@@ -2499,7 +2496,7 @@ namespace Welririx.MeterManagement.Water
 						returnResult += DisplayMessage(m_ALREADYSCHEDULEDRoutes, m_PAGETITLE,
 							NullDefault.StringDefault, NullDefault.StringDefault, sbRoutesAlreadyScheduled.ToString());
 					}
-					returnResult += SaveImportReSchedule(p_objReadingImportSchedule,gsRoutes, boolValidImportFileFound, boolAtleastOneRouteSelected, p_bIsScheduleForRerun);
+					returnResult += SaveImportReSchedule(p_objReadingImportSchedule,gsRoutes, boolValidImportFileFound, boolAtleastOneRouteSelected, p_bIsScheduleForRerun, p_dtValidScheduleDateTime);
 				}
 			}
 			else

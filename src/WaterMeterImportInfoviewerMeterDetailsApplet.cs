@@ -34,8 +34,8 @@ namespace Welririx.MeterManagement.Water
         private const string m_IMPORTEDMETERDETAILS = "ImportedMeters";
         private const string m_READINGIMPORTROUTEDETAIL = "ReadingImportRouteDetail";
         /// <summary>
-        /// Not const because InitView switches it to the route detail component when the window is
-        /// opened for a route.
+        /// Not const because InitView sets it for each window: the route detail component for a
+        /// route, the activity otherwise.
         /// </summary>
         private string m_COMPONENTNAME = "ReadingImportActivity";
         private const string m_WATERMETERIMPORTMETERDETAILSPage = "WaterMeterImportInfoviewerMeterDetails.aspx";
@@ -146,6 +146,10 @@ namespace Welririx.MeterManagement.Water
                     IReadingImportRouteDetail _objIRouteDetail = base.CompList.GetByID(m_READINGIMPORTROUTEDETAIL) as IReadingImportRouteDetail;
                     _objIRouteDetail.ReadingImportRouteDetailKey = Converter.CastToInt(p_objReadingImportMetersDetail[0]);
                     _objIRouteDetail.LoadByKey();
+                }
+                else
+                {
+                    m_COMPONENTNAME = "ReadingImportActivity";
                 }
 
                 result += InitInfoViewer(p_objReadingImportMetersDetail[0], m_COMPONENTNAME);

@@ -114,6 +114,26 @@ namespace Welririx.MeterManagement.Water.Tests
 		}
 
 		[Fact]
+		public void EditingAScheduleExcludesTheUnselectedRoutesAndKeepsEachRoutesType()
+		{
+			using (Host host = new Host())
+			{
+				Database.Command("UPDATE ReadingImportRoute SET CycleImportType = 2 WHERE ReadingImportRouteKey = 5").ExecuteNonQuery();
+				CreateSetup(false);
+				host.Run("open WaterMeterImportCreateScheduleApplet 2 3 CycleImportType.Auto");
+				host.Run("click tpageImportOptions");
+				host.Run("click tpageRoutes");
+				host.Run("set ebSchduleDate \"" + m_Date + "\"");
+				host.Run("click lblClear");
+				host.Run("select gdRoute 2,3");
+				string screen = host.Run("click btSchedule");
+				Assert.True(host.Driver.LastResult.IsSuccess, screen);
+				Assert.Equal(new[] { "2 Manual False", "3 Auto False", "4 Auto True" }, LoadSchedule(3).ReadingImportRoutes.Cast<IReadingImportRoute>()
+					.Select(r => string.Join(" ", r.Route.RouteKey, r.CycleImportType, r.IsExcludeFromImport)));
+			}
+		}
+
+		[Fact]
 		public void SelfImportSchedulesTheChosenFileAndNeedsOne()
 		{
 			using (Host host = new Host())

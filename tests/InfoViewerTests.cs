@@ -95,7 +95,11 @@ namespace Welririx.MeterManagement.Water.Tests
 				Run(host, "open WaterMeterImportInfoviewerApplet 3", "click tabRoutes", "set ebScheduleStartDateTime 2020-01-01", "click btnOk");
 				Assert.Equal("The schedule date cannot be before today.", host.Driver.Commands.OfType<CmdShowMessageBox>().Single().Message);
 
-				Run(host, "set ebScheduleStartDateTime \"" + s_Date + "\"", "select gdRoute 2,3", "click btnOk");
+				Run(host, "set ebScheduleStartDateTime \"" + s_Date + "\"", "unselect gdRoute", "click btnOk");
+				Assert.Equal("Select at least one route.", host.Driver.Commands.OfType<CmdShowMessageBox>().Single().Message);
+				Assert.Equal(new DateTime(2030, 1, 15, 6, 0, 0), Convert.ToDateTime(Scalar("SELECT StartingDate FROM Schedule WHERE ScheduleKey = 3")));
+
+				Run(host, "select gdRoute 2,3", "click btnOk");
 				Assert.Contains("closed Welririx.MeterManagement.Water.WaterMeterImportInfoviewerApplet handing back \"Save\"", host.Driver.Events);
 				Assert.Equal(1L, Scalar("SELECT IsExcludeFromImport FROM ReadingImportRoute WHERE ReadingImportRouteKey = 7"));
 

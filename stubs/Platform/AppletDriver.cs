@@ -228,11 +228,11 @@ namespace Welririx.UI.Web
 			return result;
 		}
 
-		private VisualApplet Open() { if (Current == null) throw new InvalidOperationException("No applet of this module is open"); return Current; }
+		private VisualApplet CurrentApplet() { if (Current == null) throw new InvalidOperationException("No applet of this module is open"); return Current; }
 
 		public Result Set(string p_Control, string p_Value)
 		{
-			WebControl control = Open().FindControl(p_Control) as WebControl;
+			WebControl control = CurrentApplet().FindControl(p_Control) as WebControl;
 			if (control == null) return new Result(this, 63, ResultSeverity.Error, "No control " + p_Control);
 			if (!control.Enabled || !control.Visible) return new Result(this, 64, ResultSeverity.Error, p_Control + " is disabled");
 			control.Value = p_Value;
@@ -242,7 +242,7 @@ namespace Welririx.UI.Web
 
 		public Result Click(string p_Control, params object[] p_Args)
 		{
-			VisualApplet applet = Open();
+			VisualApplet applet = CurrentApplet();
 			// A grid column's link is clicked by the column's ID, the args naming its row.
 			WebControl control = applet.FindControl(p_Control) as WebControl ?? applet.AllControls().OfType<Grid>().Select(g => g.Columns[p_Control]).FirstOrDefault(c => c != null);
 			if (control == null) return new Result(this, 63, ResultSeverity.Error, "No control " + p_Control);
@@ -261,7 +261,7 @@ namespace Welririx.UI.Web
 
 		public Result Call(string p_Method, params object[] p_Args)
 		{
-			VisualApplet applet = Open();
+			VisualApplet applet = CurrentApplet();
 			return Action(applet, "", () => Invoke(applet, p_Method, p_Args));
 		}
 

@@ -248,26 +248,26 @@ namespace Welririx.MeterManagement.Water
         }
 
         /// <summary>
-        /// Despite the out name, p_bAlphaNumeric is true when the string holds any character other
+        /// p_bHasSpecialCharacter is true when the string holds any character other
         /// than A–Z, a–z or 0–9. An empty string gives false, and "AB12" gives false while "AB-12"
         /// gives true.
         /// </summary>
         private Result CheckSpecialCharacters(
             String p_sToCheck, 
-            out Boolean p_bAlphaNumeric
+            out Boolean p_bHasSpecialCharacter
             )
         {
             Result l_Result = Result.Success;
 
-            p_bAlphaNumeric = NullDefault.BoolDefault;
+            p_bHasSpecialCharacter = NullDefault.BoolDefault;
 
-            Regex alphaNumericPattern = new Regex("[^a-zA-Z0-9]");
+            Regex specialCharacterPattern = new Regex("[^a-zA-Z0-9]");
 
-            if (alphaNumericPattern != null)
+            if (specialCharacterPattern != null)
             {
                 // Regex.IsMatch throws ArgumentNullException on a null string, so the codes must
                 // not be null here.
-                p_bAlphaNumeric = alphaNumericPattern.IsMatch(p_sToCheck);
+                p_bHasSpecialCharacter = specialCharacterPattern.IsMatch(p_sToCheck);
             }
             else
             {

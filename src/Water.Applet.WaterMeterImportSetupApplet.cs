@@ -293,26 +293,26 @@ namespace Welririx.MeterManagement.Water
         {
             Result l_Result = Result.Success;
 
-            string p_sMessage = p_sMsgID;
+            string l_sMessage = p_sMsgID;
 			
 			// Assignment, not +=, so any earlier result in this method is replaced by the string
 			// lookup result.
-			l_Result = ServerApplication.Strings.LoadLocalString(ref p_sMessage, this, p_sMsgID);
+			l_Result = ServerApplication.Strings.LoadLocalString(ref l_sMessage, this, p_sMsgID);
 
             if (!p_sAppend.Equals(NullDefault.StringDefault))
             {
-                p_sMessage = p_sAppend + " " + p_sMessage;
+                l_sMessage = p_sAppend + " " + l_sMessage;
             }
 
             if (p_sDelegateName.Equals(NullDefault.StringDefault))
             {
                 if (p_sControlId.Equals(NullDefault.StringDefault))
                 {
-                    l_Result += OpenMessageBox(p_sTitle, p_sMessage, Page);
+                    l_Result += OpenMessageBox(p_sTitle, l_sMessage, Page);
                 }
                 else
                 {
-                    l_Result += Page.AddCommand(new CmdSetValidationMsg(GetDecoratedName(p_sControlId), p_sMessage));
+                    l_Result += Page.AddCommand(new CmdSetValidationMsg(GetDecoratedName(p_sControlId), l_sMessage));
                 }
             }
 

@@ -332,21 +332,21 @@ namespace Welririx.MeterManagement.Water
         {
             Result l_Result = Result.Success;
 
-            DropDownBox l_savedLocationDropDown = FindControl(p_sDropDownType) as DropDownBox;
+            DropDownBox l_objDropDown = FindControl(p_sDropDownType) as DropDownBox;
 
-            if (l_savedLocationDropDown != null)
+            if (l_objDropDown != null)
             {
                 if(p_dtDropDownItems.Rows.Count > 0)
                 {
-                    foreach(DataRow l_drNonRouteRow in p_dtDropDownItems.Rows)
+                    foreach(DataRow l_drDropDownItem in p_dtDropDownItems.Rows)
                     {
-                        l_savedLocationDropDown.AddItem(new DropDownItem(Converter.CastToString(l_drNonRouteRow["id"]),
-                                                                         Converter.CastToString(l_drNonRouteRow["value"])));
+                        l_objDropDown.AddItem(new DropDownItem(Converter.CastToString(l_drDropDownItem["id"]),
+                                                               Converter.CastToString(l_drDropDownItem["value"])));
                     }
 
                     if (p_sDropDownType == m_IMPORTFILETEMPLATEDropDown)
                     {
-                        l_savedLocationDropDown.SelectedValue = p_objReadingImportSetup.ImportFileTemplate;
+                        l_objDropDown.SelectedValue = p_objReadingImportSetup.ImportFileTemplate;
                     }
                 }
             }

@@ -143,9 +143,9 @@ namespace Welririx.MeterManagement.Water
                     // In route mode the route detail is loaded by key before InitInfoViewer, so
                     // the viewer works on a loaded component.
                     m_COMPONENTNAME = m_READINGIMPORTROUTEDETAIL;
-                    IReadingImportRouteDetail _objIRouteDetail = base.CompList.GetByID(m_READINGIMPORTROUTEDETAIL) as IReadingImportRouteDetail;
-                    _objIRouteDetail.ReadingImportRouteDetailKey = Converter.CastToInt(p_objReadingImportMetersDetail[0]);
-                    _objIRouteDetail.LoadByKey();
+                    IReadingImportRouteDetail _objReadingImportRouteDetail = base.CompList.GetByID(m_READINGIMPORTROUTEDETAIL) as IReadingImportRouteDetail;
+                    _objReadingImportRouteDetail.ReadingImportRouteDetailKey = Converter.CastToInt(p_objReadingImportMetersDetail[0]);
+                    _objReadingImportRouteDetail.LoadByKey();
                 }
                 else
                 {

@@ -398,7 +398,7 @@ namespace Welririx.MeterManagement.Water
                 if (_eMeterDetailFor.Equals(WaterMeterImportEnums.MeterDetailFor.Activity))
                 {
                     // id 0 is importactivity key
-                    _result += RenderMetersDetailsBasedOnActivty(Converter.CastToInt(_objMeterDetails[0]), p_eCurrentMeterStatus);
+                    _result += RenderMetersDetailsBasedOnActivity(Converter.CastToInt(_objMeterDetails[0]), p_eCurrentMeterStatus);
                 }
                 else if (_eMeterDetailFor.Equals(WaterMeterImportEnums.MeterDetailFor.Route))
                 {
@@ -469,7 +469,7 @@ namespace Welririx.MeterManagement.Water
             return result;
         }
 
-        private Result RenderMetersDetailsBasedOnActivty(int p_iReadingImportActivityKey, WaterMeterImportEnums.MeterStatus p_eMeterStatus)
+        private Result RenderMetersDetailsBasedOnActivity(int p_iReadingImportActivityKey, WaterMeterImportEnums.MeterStatus p_eMeterStatus)
         {
 
             Result _result = Result.Success;

@@ -264,14 +264,14 @@ namespace Welririx.MeterManagement.Water
 
                         Results += objRIScheduleCollection.Add(objReadingImportSchedule);
 
-                        foreach (IReadingImportSchedule objScheduleI in
+                        foreach (IReadingImportSchedule objSchedule in
                             objRIScheduleCollection)
                         {
                             i++;
 
                             if (gaBlank != null)
                             {
-                                int intKey = objScheduleI.ReadingImportScheduleKey;
+                                int intKey = objSchedule.ReadingImportScheduleKey;
 
                                 dgBlank.SetToDefaultParent();
                                 // Control IDs are built from the counter, schedule key, route ID
@@ -288,7 +288,7 @@ namespace Welririx.MeterManagement.Water
                                 int intj = NullDefault.IntDefault;
 
                                 foreach (IReadingImportRoute objReadingImportRoute in
-                                    objScheduleI.ReadingImportRoutes)
+                                    objSchedule.ReadingImportRoutes)
                                 {
                                     intj++;
 

@@ -366,7 +366,7 @@ namespace Welririx.MeterManagement.Water
 
                 // Reading state also overwrites the field. When state is missing, the field is
                 // replaced with a fresh, empty condition.
-                result = GetExportRunRunStateValue(m_SVMETERIMPORTTASKCONDITION,
+                result = GetImportRunStateValue(m_SVMETERIMPORTTASKCONDITION,
                     out m_WaterMeterImportTaskConditionConfig);
                 WaterMeterImportTaskCondition objTaskCondition = m_WaterMeterImportTaskConditionConfig;
 
@@ -567,7 +567,7 @@ namespace Welririx.MeterManagement.Water
 
             // Results is reassigned here rather than accumulated, so only this and later outcomes
             // are reported.
-            Results = GetExportRunRunStateValue(m_SVMETERIMPORTTASKCONDITION,
+            Results = GetImportRunStateValue(m_SVMETERIMPORTTASKCONDITION,
                 out m_WaterMeterImportTaskConditionConfig);
 
             if (Results.IsSuccess && m_WaterMeterImportTaskConditionConfig != null)
@@ -609,7 +609,7 @@ namespace Welririx.MeterManagement.Water
         /// Always sets the out value. When state holds nothing, it returns a new, empty condition
         /// together with an error result.
         /// </summary>
-        private Result GetExportRunRunStateValue(string p_sValueType,
+        private Result GetImportRunStateValue(string p_sValueType,
             out WaterMeterImportTaskCondition p_objStateValue)
         {
             Result Results = Result.Success;

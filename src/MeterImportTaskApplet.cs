@@ -368,11 +368,10 @@ namespace Welririx.MeterManagement.Water
                 // replaced with a fresh, empty condition.
                 result = GetImportRunStateValue(m_SVMETERIMPORTTASKCONDITION,
                     out m_WaterMeterImportTaskConditionConfig);
-                WaterMeterImportTaskCondition objTaskCondition = m_WaterMeterImportTaskConditionConfig;
 
-                if (result.IsSuccess && objTaskCondition != null)
+                if (result.IsSuccess && m_WaterMeterImportTaskConditionConfig != null)
                 {
-                    serializer.Serialize(stringWriter, objTaskCondition);
+                    serializer.Serialize(stringWriter, m_WaterMeterImportTaskConditionConfig);
                 }
 
                 return sb.ToString();

@@ -149,14 +149,14 @@ namespace Welririx.MeterManagement.Water
 			Result result = Result.Success;			
 			Grid grdSearchList = (Grid)FindControl(m_DEFAULTGridName);
 			CheckBox effectiveDateCheckBox = (CheckBox)FindControl("SearchCheck_ckEffectiveOnly");
-			object obj = GetStateValue(m_STATE_InstructionCodeEffectiveOnly);
-			bool bFlag;
+			object objEffectiveOnly = GetStateValue(m_STATE_InstructionCodeEffectiveOnly);
+			bool bEffectiveOnly;
 			// The checkbox is left as the page built it when no flag was saved or the control is
 			// missing.
-			if((obj != null)&&(effectiveDateCheckBox != null))
+			if((objEffectiveOnly != null)&&(effectiveDateCheckBox != null))
 			{
-				bFlag = (bool)obj;
-				if(bFlag)
+				bEffectiveOnly = (bool)objEffectiveOnly;
+				if(bEffectiveOnly)
 				{
 					effectiveDateCheckBox.Checked=true;
 				}
@@ -165,16 +165,16 @@ namespace Welririx.MeterManagement.Water
 					effectiveDateCheckBox.Checked=false;
 				}
 			}
-			object obj1 = GetStateValue(m_STATE_InstructionCode);
+			object objInstructionCode = GetStateValue(m_STATE_InstructionCode);
 			string strInstructionCode = NullDefault.StringDefault;
 			// A saved code prefills the code search box so the first search is narrowed to it.
-			if(obj1 != null)		
+			if(objInstructionCode != null)		
 			{				
-				strInstructionCode = Converter.CastToString(obj1);
-				EditBox strInstructionCodeEditBox = (EditBox)FindControl("SearchEdit_ebInstructionCode");
-				if(strInstructionCodeEditBox != null)
+				strInstructionCode = Converter.CastToString(objInstructionCode);
+				EditBox instructionCodeEditBox = (EditBox)FindControl("SearchEdit_ebInstructionCode");
+				if(instructionCodeEditBox != null)
 				{
-					strInstructionCodeEditBox.Text = strInstructionCode;
+					instructionCodeEditBox.Text = strInstructionCode;
 				}
 			}
 			// Runs after the controls are set so the base load sees the prefilled values.

@@ -1626,19 +1626,19 @@ namespace Welririx.MeterManagement.Water
 
 		/// <summary>
 		/// The out value is true when the text contains any character other than an ASCII letter or
-		/// digit, which means the value is invalid. The name reads the other way round.
+		/// digit, which means the value is invalid.
 		/// </summary>
-		private Result CheckSpecialCharacters( string p_sToCheck, out bool p_bAlphaNumeric )
+		private Result CheckSpecialCharacters( string p_sToCheck, out bool p_bHasSpecialCharacter )
 		{
 			Result results = Result.Success;
 
-			p_bAlphaNumeric = NullDefault.BoolDefault;
+			p_bHasSpecialCharacter = NullDefault.BoolDefault;
 
-			Regex AlphaNumericPattern = new Regex( @"[^a-zA-Z0-9]" );
+			Regex SpecialCharacterPattern = new Regex( @"[^a-zA-Z0-9]" );
 
-			if ( AlphaNumericPattern != null )
+			if ( SpecialCharacterPattern != null )
 			{
-				p_bAlphaNumeric = AlphaNumericPattern.IsMatch( p_sToCheck );
+				p_bHasSpecialCharacter = SpecialCharacterPattern.IsMatch( p_sToCheck );
 			}
 			else
 			{

@@ -1040,7 +1040,7 @@ namespace Welririx.MeterManagement.Water
 
 					foreach( DataRow dr in dtbl.Rows )
 					{
-						bool bIsRerun = NullDefault.BoolDefault;
+						bool bIsRouteSelected = NullDefault.BoolDefault;
 	
 						IReadingImportRoute objReadingImportRoute = 
 							NewComponent( m_READINGIMPORTROUTEMoniker, CurrentUser ) 
@@ -1048,9 +1048,8 @@ namespace Welririx.MeterManagement.Water
 
 						if( objReadingImportRoute != null )
 						{
-							// bIsRerun holds whether the row is selected.
 							results += IsRouteSelected( Converter.CastToInt( 
-								dr[ "gcImportExportRouteKey" ] ), out bIsRerun );
+								dr[ "gcImportExportRouteKey" ] ), out bIsRouteSelected );
 
 							if( results.IsSuccess )
 							{
@@ -1089,7 +1088,7 @@ namespace Welririx.MeterManagement.Water
 										// An unselected row on a new schedule is excluded from the
 										// import.
 										objReadingImportRoute.IsExcludeFromImport 
-											= ( !bIsRerun ) ? true : false;
+											= ( !bIsRouteSelected ) ? true : false;
 									}
 
 									results += p_objReadingImportSchedule.ReadingImportRoutes.Add( 
@@ -1108,7 +1107,7 @@ namespace Welririx.MeterManagement.Water
 											objRoute.IsRerunAllowed = true;
 											// As on the new-schedule path, an unselected row is
 											// excluded from the import.
-											objRoute.IsExcludeFromImport = !bIsRerun;
+											objRoute.IsExcludeFromImport = !bIsRouteSelected;
 											objRoute.ImportFileName = 
 												Converter.CastToString( dr[ m_IMPORTFILENAMEGridColumn ] );
 
@@ -1174,9 +1173,9 @@ namespace Welririx.MeterManagement.Water
 			{
 				foreach( GridState.GridRow gr in objGridState.SelectedRows )
 				{
-					int iRouteKey = Converter.CastToInt( gr.Cells[ "gcImportExportRouteKey" ].Value );
+					int iImportExportRouteKey = Converter.CastToInt( gr.Cells[ "gcImportExportRouteKey" ].Value );
 
-					if( iRouteKey == p_iImportExportRouteKey )
+					if( iImportExportRouteKey == p_iImportExportRouteKey )
 					{
 						bIsRouteSelected = true;
 						break;

@@ -2234,15 +2234,15 @@ namespace Welririx.MeterManagement.Water
 		/// and shows RequiredScheduleDate. When the control name cannot be decorated, the date
 		/// counts as valid.
 		/// </summary>
-		private Result ValidateScheduleTime( string p_bControlToValidate, out bool p_bIsValidDate )
+		private Result ValidateScheduleTime( string p_sControlToValidate, out bool p_bIsValidDate )
 		{
 			Result results = Result.Success;
 
 			bool bIsValidDate = NullDefault.BoolDefault;
 
-			if ( GetDecoratedName( p_bControlToValidate ) != null )
+			if ( GetDecoratedName( p_sControlToValidate ) != null )
 			{
-				object objScheduleTime = GetControlValueContaining( p_bControlToValidate );
+				object objScheduleTime = GetControlValueContaining( p_sControlToValidate );
 
 				if( objScheduleTime != null )
 				{
@@ -2261,7 +2261,7 @@ namespace Welririx.MeterManagement.Water
 						if( bIsValidDate && dtAdjustedScheduleTime != dtScheduleTime )
 						{
 							results += SetControlValueContaining( 
-								p_bControlToValidate,
+								p_sControlToValidate,
 								dtAdjustedScheduleTime );
 						}
 					}
@@ -2280,7 +2280,7 @@ namespace Welririx.MeterManagement.Water
 			{
 				results += DisplayMessage( "RequiredScheduleDate", "Create Import Schedule",
 					NullDefault.StringDefault, NullDefault.StringDefault, 
-					GetDecoratedName( p_bControlToValidate ) );
+					GetDecoratedName( p_sControlToValidate ) );
 			}
 
 			p_bIsValidDate = bIsValidDate;

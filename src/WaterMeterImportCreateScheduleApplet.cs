@@ -205,11 +205,11 @@ namespace Welririx.MeterManagement.Water
 		/// First Entry from other page that use this applet
 		/// </summary>
 		/// <param name="p_iReadingExportScheduleKey"></param>
-		/// <param name="p_iReadingImportSheduleKey"></param>
+		/// <param name="p_iReadingImportScheduleKey"></param>
 		/// <param name="p_CycleImportType"></param>
 		/// <returns></returns>
 		public Result InitView( int p_iReadingExportScheduleKey, 
-			int p_iReadingImportSheduleKey, CycleImportType p_CycleImportType )
+			int p_iReadingImportScheduleKey, CycleImportType p_CycleImportType )
 		{
 			Result results = Result.Success;
 
@@ -223,13 +223,13 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					if( p_iReadingImportSheduleKey <= 1 )
+					if( p_iReadingImportScheduleKey <= 1 )
 					{
 						results += LoadReadingExportSchedule( p_iReadingExportScheduleKey );
 					}
 					else
 					{
-						results += LoadReadingImportSchedule( p_iReadingImportSheduleKey );
+						results += LoadReadingImportSchedule( p_iReadingImportScheduleKey );
 					}
 				}
 
@@ -574,7 +574,7 @@ namespace Welririx.MeterManagement.Water
 									if( results.IsSuccess )
 									{
 										// Load Schedule Time  details
-										results += LoadTimeSheduleDetails( objReadingImportSchedule );
+										results += LoadTimeScheduleDetails( objReadingImportSchedule );
 
 										// Set Task Server details
 										if( results.IsSuccess )
@@ -704,7 +704,7 @@ namespace Welririx.MeterManagement.Water
 											results += GetReadingImportExportRoutesToSave( objReadingImportSchedule );
 
 											// Load Schedule Time  details
-											results += LoadTimeSheduleDetails( objReadingImportSchedule );
+											results += LoadTimeScheduleDetails( objReadingImportSchedule );
 											
 											// Set Task Server details
 											if( results.IsSuccess )
@@ -2205,7 +2205,7 @@ namespace Welririx.MeterManagement.Water
 		/// The date comes from the edit box, which ValidateScheduleTime may already have adjusted.
 		/// The schedule is always one-time.
 		/// </summary>
-		private Result LoadTimeSheduleDetails( IReadingImportSchedule p_objReadingImportSchedule )
+		private Result LoadTimeScheduleDetails( IReadingImportSchedule p_objReadingImportSchedule )
 		{
 			Result results = Result.Success;
 

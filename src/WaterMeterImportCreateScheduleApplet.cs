@@ -1511,8 +1511,7 @@ namespace Welririx.MeterManagement.Water
 			string strRecCodeSendCode = p_objReadingExportSchedule.ReceiverCode +
 				p_objReadingExportSchedule.SenderCode;
 			
-			string strExportFileName  = p_sExportMeterOutputFileName;
-			string[] arrString		  = strExportFileName.Split( new char[] {'_'} );
+			string[] arrString		  = p_sExportMeterOutputFileName.Split( new char[] {'_'} );
 			
 			// Split never returns a null element, so this check always passes.
 			if( arrString[0] != null )

@@ -1200,24 +1200,24 @@ namespace Welririx.MeterManagement.Water
 			
 			if( objFileGroupProcess != null )
 			{
-				IEnumerator idDictionaryEnum = objFileGroupProcess.Controls.GetEnumerator();
-				results += DisableControls( idDictionaryEnum);
+				IEnumerator objControlEnumerator = objFileGroupProcess.Controls.GetEnumerator();
+				results += DisableControls( objControlEnumerator);
 			}
 
 			GroupArea objGroupProcess = FindControl( "gaProcessOptions" ) as GroupArea;
 			
 			if( objGroupProcess != null )
 			{
-				IEnumerator idDictionaryEnum = objGroupProcess.Controls.GetEnumerator();
-				results += DisableControls( idDictionaryEnum );
+				IEnumerator objControlEnumerator = objGroupProcess.Controls.GetEnumerator();
+				results += DisableControls( objControlEnumerator );
 			}
 
 			GroupArea objExceptionGroupProcess = FindControl( "gaExceptionMeters" ) as GroupArea;
 			
 			if( objExceptionGroupProcess != null )
 			{
-				IEnumerator idDictionaryEnum = objExceptionGroupProcess.Controls.GetEnumerator();
-				results += DisableControls( idDictionaryEnum );
+				IEnumerator objControlEnumerator = objExceptionGroupProcess.Controls.GetEnumerator();
+				results += DisableControls( objControlEnumerator );
 			}
 
 			return results;
@@ -1228,35 +1228,35 @@ namespace Welririx.MeterManagement.Water
 		/// contains the sender or receiver code name stay enabled. A cast failure on one control is
 		/// recorded and the loop moves on to the next control.
 		/// </summary>
-		private Result DisableControls( IEnumerator idDictionaryEnum )
+		private Result DisableControls( IEnumerator p_objControlEnumerator )
 		{
 			Result results = Result.Success;
 
-			while( idDictionaryEnum.MoveNext() )
+			while( p_objControlEnumerator.MoveNext() )
 			{
 				try
 				{
-					if ( idDictionaryEnum.Current is EditBox )
+					if ( p_objControlEnumerator.Current is EditBox )
 					{
-						if( ( ( Control )idDictionaryEnum.Current ).ClientID.Contains( 
+						if( ( ( Control )p_objControlEnumerator.Current ).ClientID.Contains( 
 							m_SENDERCODEEditBox ) || 
-							( ( Control )idDictionaryEnum.Current ).ClientID.Contains( 
+							( ( Control )p_objControlEnumerator.Current ).ClientID.Contains( 
 							m_RECEIVERCODEEditBox ) )
 						{
-							( ( EditBox )idDictionaryEnum.Current ).Enabled = true;
+							( ( EditBox )p_objControlEnumerator.Current ).Enabled = true;
 						}
 						else
 						{
-							( (EditBox) idDictionaryEnum.Current ).Enabled = false;
+							( (EditBox) p_objControlEnumerator.Current ).Enabled = false;
 						}
 					}
-					else if ( idDictionaryEnum.Current is DropDownBox )
+					else if ( p_objControlEnumerator.Current is DropDownBox )
 					{
-						( ( DropDownBox ) idDictionaryEnum.Current ).Enabled = false;
+						( ( DropDownBox ) p_objControlEnumerator.Current ).Enabled = false;
 					}
-					else if ( idDictionaryEnum.Current is Welririx.UI.Web.Controls.CheckBox )
+					else if ( p_objControlEnumerator.Current is Welririx.UI.Web.Controls.CheckBox )
 					{
-						( ( Welririx.UI.Web.Controls.CheckBox ) idDictionaryEnum.Current ).Enabled = false;
+						( ( Welririx.UI.Web.Controls.CheckBox ) p_objControlEnumerator.Current ).Enabled = false;
 					}
 				}
 				catch( Exception e )

@@ -473,10 +473,10 @@ namespace Welririx.MeterManagement.Water
 			if( ValidatePageControls() )
 			{
 				// Validate Schedule time first
-				bool bIsValidDate = NullDefault.BoolDefault;
+				bool bCanSchedule = NullDefault.BoolDefault;
 				// A date that VerifyScheduleDate adjusts is written back to the edit box, so the
 				// saved schedule uses the adjusted time.
-				results += ValidateScheduleTime( "ebSchduleDate", out bIsValidDate );
+				results += ValidateScheduleTime( "ebSchduleDate", out bCanSchedule );
 
 				IReadingImportSchedule objReadingImportSchedule = 
 					CompList.GetByID( m_READINGIMPORTSCHEDULE ) as IReadingImportSchedule;
@@ -486,25 +486,25 @@ namespace Welririx.MeterManagement.Water
 					// Check for invalid characters in SenderCode and ReceiverCode
 					if( results.IsSuccess )
 					{
-						if( bIsValidDate )
+						if( bCanSchedule )
 						{
 							results += ValidateSpecialCharacters( objReadingImportSchedule, 
-								out bIsValidDate );
+								out bCanSchedule );
 						}
 					}
 
 					// Validate if drop down box has valid selection
 					if( results.IsSuccess )
 					{
-						if( bIsValidDate )
+						if( bCanSchedule )
 						{
-							results += ValidateDropDownBox( objReadingImportSchedule, out bIsValidDate );
+							results += ValidateDropDownBox( objReadingImportSchedule, out bCanSchedule );
 						}
 					}
 
 					if( results.IsSuccess )
 					{
-						if( bIsValidDate )
+						if( bCanSchedule )
 						{
 							object objFileName = GetControlValueContaining( "lblFileName" );
 
@@ -580,13 +580,13 @@ namespace Welririx.MeterManagement.Water
 										if( results.IsSuccess )
 										{
 											results += SetReadingImportTaskServerDetails( 
-												objReadingImportSchedule, out bIsValidDate );
+												objReadingImportSchedule, out bCanSchedule );
 										}
 
 										// Save Reading Import Schedule
 										if( results.IsSuccess )
 										{
-											if( bIsValidDate )
+											if( bCanSchedule )
 											{
 												results += objReadingImportSchedule.ManageReadingImportSchedule();
 											}
@@ -641,18 +641,18 @@ namespace Welririx.MeterManagement.Water
 			if( ValidatePageControls() )
 			{
 				// Validate Schedule time first
-				bool bIsValidDate = NullDefault.BoolDefault;
-				results += ValidateScheduleTime( "ebSchduleDate", out bIsValidDate );
+				bool bCanSchedule = NullDefault.BoolDefault;
+				results += ValidateScheduleTime( "ebSchduleDate", out bCanSchedule );
 
 				if( results.IsSuccess )
 				{
-					if( bIsValidDate )
+					if( bCanSchedule )
 					{
-						results += CanSchedulePartialImport( out bIsValidDate );
+						results += CanSchedulePartialImport( out bCanSchedule );
 
 						if( results.IsSuccess )
 						{
-							if( bIsValidDate )
+							if( bCanSchedule )
 							{
 								IReadingImportSchedule objReadingImportSchedule = 
 									CompList.GetByID( m_READINGIMPORTSCHEDULE ) as IReadingImportSchedule;
@@ -673,28 +673,28 @@ namespace Welririx.MeterManagement.Water
 								// Check for invalid characters in SenderCode and ReceiverCode
 								if( results.IsSuccess )
 								{
-									if( bIsValidDate )
+									if( bCanSchedule )
 									{
 										// This line is reached even when the component was null,
 										// because that failure made results unsuccessful and the
 										// check above skips it.
 										results += ValidateSpecialCharacters( objReadingImportSchedule, 
-											out bIsValidDate );
+											out bCanSchedule );
 									}
 								}
 
 								// Validate if drop down box has valid selection
 								if( results.IsSuccess )
 								{
-									if( bIsValidDate )
+									if( bCanSchedule )
 									{
-										results += ValidateDropDownBox( objReadingImportSchedule, out bIsValidDate );
+										results += ValidateDropDownBox( objReadingImportSchedule, out bCanSchedule );
 									}
 								}
 
 								if( results.IsSuccess )
 								{
-									if( bIsValidDate )
+									if( bCanSchedule )
 									{
 										IReadingExportSchedule objReadingExportSchedule = 
 											CompList.GetByID( m_READINGEXPORTSCHEDULE ) as IReadingExportSchedule;
@@ -710,13 +710,13 @@ namespace Welririx.MeterManagement.Water
 											if( results.IsSuccess )
 											{
 												results += SetReadingImportTaskServerDetails( 
-													objReadingImportSchedule, out bIsValidDate );
+													objReadingImportSchedule, out bCanSchedule );
 											}
 											
 											// Save Reading Import Schedule
 											if( results.IsSuccess )
 											{
-												if( bIsValidDate )
+												if( bCanSchedule )
 												{
 													// Make sure that the directory path ends with a slash "\"
 													string sDirectoryPath =	

@@ -675,7 +675,7 @@ namespace Welririx.MeterManagement.Water
 								{
 									if( bCanSchedule )
 									{
-										// This line is reached even when the component was null,
+										// This line is not reached when the component was null,
 										// because that failure made results unsuccessful and the
 										// check above skips it.
 										results += ValidateSpecialCharacters( objReadingImportSchedule, 

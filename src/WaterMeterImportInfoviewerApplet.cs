@@ -1133,17 +1133,17 @@ namespace Welririx.MeterManagement.Water
 
 		/// <summary>
 		/// The out value is true when the text contains any character other than ASCII letters and
-		/// digits. Despite its name, true means invalid. An empty string gives false.
+		/// digits. An empty string gives false.
 		/// </summary>
-		private Result CheckSpecialCharacters(string p_sToCheck, out bool p_bIsAlphaNumeric)
+		private Result CheckSpecialCharacters(string p_sToCheck, out bool p_bHasSpecialCharacter)
 		{
 			Result returnResult = Result.Success;
-			p_bIsAlphaNumeric = NullDefault.BoolDefault;
+			p_bHasSpecialCharacter = NullDefault.BoolDefault;
 
 			Regex AlphaNumericPattern = new Regex(@"[^a-zA-Z0-9]");
 			if(AlphaNumericPattern != null)
 			{
-				p_bIsAlphaNumeric = AlphaNumericPattern.IsMatch(p_sToCheck);			
+				p_bHasSpecialCharacter = AlphaNumericPattern.IsMatch(p_sToCheck);			
 			}
 			else
 			{

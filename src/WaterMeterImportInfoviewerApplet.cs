@@ -483,10 +483,10 @@ namespace Welririx.MeterManagement.Water
 					}
 				
 					{
-						Grid gdRerunRouteHistory = FindControl(m_IMPORTPROCESSHISTORYGrid) as Grid;
-						if(gdRerunRouteHistory != null)
+						Grid gdImportProcessHistory = FindControl(m_IMPORTPROCESSHISTORYGrid) as Grid;
+						if(gdImportProcessHistory != null)
 						{
-							returnResult += gdRerunRouteHistory.AddData(gsdtRerunHistory, false);
+							returnResult += gdImportProcessHistory.AddData(gsdtRerunHistory, false);
 						}
 						else
 						{
@@ -588,24 +588,24 @@ namespace Welririx.MeterManagement.Water
 			Result returnResult = Result.Success;
 	 
 			// Fecthing GridState Object
-			GridState gsScheduledExportHistory = GetControlValueContaining(m_IMPORTPROCESSHISTORYGrid) as GridState;
-			if(gsScheduledExportHistory != null)
+			GridState gsImportProcessHistory = GetControlValueContaining(m_IMPORTPROCESSHISTORYGrid) as GridState;
+			if(gsImportProcessHistory != null)
 			{
 				// With no selected row the method does nothing and returns Success.
-				if(gsScheduledExportHistory.SelectedRows.Count > NullDefault.IntDefault)
+				if(gsImportProcessHistory.SelectedRows.Count > NullDefault.IntDefault)
 				{
-					object objRerunActKey =  gsScheduledExportHistory.SelectedKey;
+					object objRerunActKey =  gsImportProcessHistory.SelectedKey;
 					if( objRerunActKey != null )
 					{
-						IReadingImportRouteDetailCollection objReadingExportRouteDetailCollection = NewComponent(m_READINGIMPORTROUTEDETAILSMoniker) as IReadingImportRouteDetailCollection;
+						IReadingImportRouteDetailCollection objReadingImportRouteDetailCollection = NewComponent(m_READINGIMPORTROUTEDETAILSMoniker) as IReadingImportRouteDetailCollection;
 
-						if(objReadingExportRouteDetailCollection != null)
+						if(objReadingImportRouteDetailCollection != null)
 						{
 							// The collection is filtered by the activity key taken from the
 							// selected history row.
-							objReadingExportRouteDetailCollection.ReadingImportActivity = Converter.CastToInt(objRerunActKey);
-							returnResult += objReadingExportRouteDetailCollection.Load();
-							if(objReadingExportRouteDetailCollection.IsLoaded)
+							objReadingImportRouteDetailCollection.ReadingImportActivity = Converter.CastToInt(objRerunActKey);
+							returnResult += objReadingImportRouteDetailCollection.Load();
+							if(objReadingImportRouteDetailCollection.IsLoaded)
 							{
 								try
 								{
@@ -615,7 +615,7 @@ namespace Welririx.MeterManagement.Water
 									DataTable gsdtlastRerunDetail = CreateRoutesDataTable();
 
 									double doubleConsumpation = NullDefault.DoubleDefault;
-									foreach(IReadingImportRouteDetail objReadingImportRouteDetail in objReadingExportRouteDetailCollection)
+									foreach(IReadingImportRouteDetail objReadingImportRouteDetail in objReadingImportRouteDetailCollection)
 									{
 										doubleConsumpation = objReadingImportRouteDetail.Consumption;
 
@@ -2277,12 +2277,12 @@ namespace Welririx.MeterManagement.Water
 			Result returnResult = Result.Success;
 			
 			// Fetching GridState Object
-			GridState gsScheduledExportHistory = GetControlValueContaining(m_IMPORTPROCESSHISTORYGrid) as GridState;
-			if(gsScheduledExportHistory != null)
+			GridState gsImportProcessHistory = GetControlValueContaining(m_IMPORTPROCESSHISTORYGrid) as GridState;
+			if(gsImportProcessHistory != null)
 			{
-				if(gsScheduledExportHistory.SelectedRows.Count > NullDefault.IntDefault)
+				if(gsImportProcessHistory.SelectedRows.Count > NullDefault.IntDefault)
 				{
-					GridState.GridRow gridRow = gsScheduledExportHistory.SelectedRows[0];
+					GridState.GridRow gridRow = gsImportProcessHistory.SelectedRows[0];
 					if (gridRow != null)
 					{ 
 						returnResult += RenderImportedAndExceptionMetersDetail( gridRow.Cells["gcReadingImportActivityKey"].Value,p_eMeterStatus,WaterMeterImportEnums.MeterDetailFor.Activity);									

@@ -1382,11 +1382,11 @@ namespace Welririx.MeterManagement.Water
 		private Result GetSelectedAlreadyIncludedRoutesToSchedule( Grid p_gdRoutesToSchedule, ArrayList p_alIncludedInImport)
 		{
 			Result returnResult = Result.Success;
-			foreach(int intEObj in p_alIncludedInImport)
+			foreach(int intRouteKey in p_alIncludedInImport)
 			{	
-				if(intEObj > NullDefault.IntDefault)
+				if(intRouteKey > NullDefault.IntDefault)
 				{
-					p_gdRoutesToSchedule.State.SelectRowByKey(intEObj, true);
+					p_gdRoutesToSchedule.State.SelectRowByKey(intRouteKey, true);
 				}
 			}
 			return returnResult;
@@ -1599,7 +1599,7 @@ namespace Welririx.MeterManagement.Water
 					{
 						DataTable gsdtRouteAlternate = CreateRoutesDataTable();
 
-						ArrayList arrList = new ArrayList();
+						ArrayList alIncludedRouteKeys = new ArrayList();
 						string strExportFileName = NullDefault.StringDefault;
 						string strImportFileLinkText = NullDefault.StringDefault;
 						double doubleConsumption = NullDefault.DoubleDefault;
@@ -1655,7 +1655,7 @@ namespace Welririx.MeterManagement.Water
 							{
 								// Collects the keys of routes that were not excluded, for
 								// preselection after the data is bound.
-								arrList.Add(objReadingImportRoute.Route.RouteKey);
+								alIncludedRouteKeys.Add(objReadingImportRoute.Route.RouteKey);
 							}
 						}
 						// Data must be bound before columns are hidden and rows selected by key.
@@ -1686,7 +1686,7 @@ namespace Welririx.MeterManagement.Water
 									// Select this if this is already included in the rerun (rerun with some new other routes included)
 									if(returnResult.IsSuccess)
 									{
-										returnResult += GetSelectedAlreadyIncludedRoutesToSchedule(gsRoutesToSchedule, arrList);
+										returnResult += GetSelectedAlreadyIncludedRoutesToSchedule(gsRoutesToSchedule, alIncludedRouteKeys);
 									}
 								}
 
@@ -1835,13 +1835,13 @@ namespace Welririx.MeterManagement.Water
 			}
 			if(returnResult.IsSuccess && p_objReadingImportSchedule.RunNumber > NullDefault.IntDefault)
 			{
-				TabPane currentpp = FindControl(m_RERUNROUTESTabPane) as TabPane;
-				if(currentpp != null)
+				TabPane tpRerunRoutes = FindControl(m_RERUNROUTESTabPane) as TabPane;
+				if(tpRerunRoutes != null)
 				{
 					// The tab is created in code on each render, and its Method name binds it to
 					// OnClickRerunHistoryTab.
 					TabPage objNewTabPage = CreateTabPage("tbpReRunHistory","Rerun History", "OnClickRerunHistoryTab");
-					currentpp.Pages.Add(objNewTabPage);
+					tpRerunRoutes.Pages.Add(objNewTabPage);
 				}
 				else
 				{

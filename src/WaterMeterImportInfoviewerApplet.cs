@@ -1085,11 +1085,11 @@ namespace Welririx.MeterManagement.Water
 
 		/// <summary>
 		/// Decides whether the "Import File" column stays visible. Self imports always show it.
-		/// Otherwise the setup's IsShowFileOpenDialog must be on. On first scheduling of a
+		/// Otherwise the setup's IsShowFileOpenDialog must be on. In rerun mode of a
 		/// concatenated export, any route that disallows rerun also hides it, because one file then
 		/// covers all routes.
 		/// </summary>
-		private Result CheckForAllowingImportFileSelection(IReadingImportSchedule p_objReadingImportSchedule, bool p_bIsImportScheduled, out bool p_bIsShowImportFileLink )
+		private Result CheckForAllowingImportFileSelection(IReadingImportSchedule p_objReadingImportSchedule, bool p_bIsImportFirstTimeSchedule, out bool p_bIsShowImportFileLink )
 		{
 			Result returnResult = Result.Success;
 			
@@ -1111,7 +1111,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				// The route check is skipped when the setup lookup failed, so a missing setup
 				// reports an error instead of a partly decided visibility.
-				if(returnResult.IsSuccess && !p_bIsImportScheduled)
+				if(returnResult.IsSuccess && !p_bIsImportFirstTimeSchedule)
 				{
 					//If ConcatenateRoutesToOneFile is marked Yes then check all the routes configuration..
 					if(p_objReadingImportSchedule.ReadingExportSchedule.IsConcatRoutesToOneFile)
@@ -2203,14 +2203,13 @@ namespace Welririx.MeterManagement.Water
 				{
 					int intRowsInGrid = p_gsRoutes.Data.Table.Rows.Count;
 					int intSelectedRows = p_gsRoutes.SelectedRows.Count;
-					// Despite its name, this counts rows that do have an import file name.
-					int intRoutesWithEmptyImportFiles = p_gsRoutes.Data.Table.Select("gcImportFileName<>''").Length;
+					int intRoutesWithImportFiles = p_gsRoutes.Data.Table.Select("gcImportFileName<>''").Length;
 
 					// Validations check
 
 					bool ValidationsCheckPassed = (intRowsInGrid == intSelectedRows) && 
-						(intSelectedRows == intRoutesWithEmptyImportFiles) &&
-						(intRowsInGrid == intRoutesWithEmptyImportFiles);
+						(intSelectedRows == intRoutesWithImportFiles) &&
+						(intRowsInGrid == intRoutesWithImportFiles);
 
 					if(ValidationsCheckPassed)
 					{
@@ -2374,13 +2373,13 @@ namespace Welririx.MeterManagement.Water
 					StringBuilder sbRoutesAlreadyScheduled = new StringBuilder();
 					bool boolAtleastOneRouteSelected = NullDefault.BoolDefault;
 					bool boolValidImportFileFound = NullDefault.BoolDefault;
-					bool boolOneRouteSelectedInRerun = NullDefault.BoolDefault;
+					bool boolRouteSelectedInFirstRun = NullDefault.BoolDefault;
 					// Selected rows are not null.
 					if (gsRoutes.SelectedRows.Count > NullDefault.IntDefault)
 					{
 						foreach(IReadingImportRoute objReadingImportRoute in p_objReadingImportSchedule.ReadingImportRoutes)
 						{
-							boolOneRouteSelectedInRerun = NullDefault.BoolDefault;
+							boolRouteSelectedInFirstRun = NullDefault.BoolDefault;
 							{
 								foreach(GridState.GridRow gridRow in gsRoutes.SelectedRows)
 								{
@@ -2450,7 +2449,7 @@ namespace Welririx.MeterManagement.Water
 											{
 												// First Time Run
 												boolAtleastOneRouteSelected = true;
-												boolOneRouteSelectedInRerun = true;
+												boolRouteSelectedInFirstRun = true;
 
 												if(!Converter.CastToString(gridRow.Cells[m_IMPORTFILENAMEGridColumn].Value).Equals(NullDefault.StringDefault))
 												{
@@ -2478,7 +2477,7 @@ namespace Welririx.MeterManagement.Water
 								// excluded.
 								if(!p_bIsScheduleForRerun)
 								{
-									if(!boolOneRouteSelectedInRerun)
+									if(!boolRouteSelectedInFirstRun)
 									{
 										objReadingImportRoute.IsExcludeFromImport = true;
 										

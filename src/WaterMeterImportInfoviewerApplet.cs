@@ -53,7 +53,7 @@ namespace Welririx.MeterManagement.Water
 		private const string m_IMPORTOPTIONSPage = "WaterMeterImportInfoviewerImportOptionsTab.ascx";
 		private const string m_ROUTESTOSCHEDULEPage = "WaterMeterImportInfoviewerRoutesToSchedule.ascx";
 		private const string m_RERUNHISTORYTabPage = "WaterMeterImportInfoviewerRerunHistoryTab.ascx";
-		private const string m_RERUNROUTESHISTORYEPage = "WaterMeterImportInfoviewerRerunRoutesHistory.ascx";
+		private const string m_RERUNROUTESHISTORYPage = "WaterMeterImportInfoviewerRerunRoutesHistory.ascx";
 
 		/// <summary>
 		/// Pixel size of the pop-up window opened in InitView.
@@ -430,7 +430,7 @@ namespace Welririx.MeterManagement.Water
 			if(p_objKeys.Length > 0)
 			{
 				returnResult += base.FillTab(this.VContext.SourceID, Converter.CastToString(p_objKeys[0]), PagePath + "/" + m_RERUNHISTORYTabPage);
-				returnResult += SwapView(GetDecoratedName(m_READINGIMPORTRERUNROUTESUserControlContainer), PagePath + "/" + m_RERUNROUTESHISTORYEPage);
+				returnResult += SwapView(GetDecoratedName(m_READINGIMPORTRERUNROUTESUserControlContainer), PagePath + "/" + m_RERUNROUTESHISTORYPage);
 			}
 
 			if(returnResult.IsSuccess)
@@ -469,7 +469,7 @@ namespace Welririx.MeterManagement.Water
 								objReadingImportActivity.ReadingImportActivityKey,
 								objReadingImportActivity.StartDateTime,
 								objReadingImportActivity.StopDateTime,
-								GetFormatedTime(new TimeSpan(objReadingImportActivity.StopDateTime.Ticks - objReadingImportActivity.StartDateTime.Ticks)),
+								GetFormattedTime(new TimeSpan(objReadingImportActivity.StopDateTime.Ticks - objReadingImportActivity.StartDateTime.Ticks)),
 							
 								objReadingImportActivity.FileName,
 								Converter.CastToString(objReadingImportActivity.Status),
@@ -1301,11 +1301,11 @@ namespace Welririx.MeterManagement.Water
 		/// Returns "Import File" on first scheduling. On rerun it returns it only for routes that
 		/// allow rerun; others get empty text and so no link.
 		/// </summary>
-		private string GetImportFileLinkText(IReadingImportRoute p_objReadingImportRoute, bool p_bIsImportFirstTimeSchedle)
+		private string GetImportFileLinkText(IReadingImportRoute p_objReadingImportRoute, bool p_bIsImportFirstTimeSchedule)
 		{
 			string strImportFileLinkText = NullDefault.StringDefault;
 
-			if(!p_bIsImportFirstTimeSchedle)
+			if(!p_bIsImportFirstTimeSchedule)
 			{
 				//For rerun case, evaluate this 
 				if(p_objReadingImportRoute.IsRerunAllowed)
@@ -1403,7 +1403,7 @@ namespace Welririx.MeterManagement.Water
 			StringBuilder sbMeterOutputFileName = new StringBuilder();
 			String strSenderReceiverCode = p_objReadingExportSchedule.ReceiverCode + p_objReadingExportSchedule.SenderCode;
             string strRouteId = NullDefault.StringDefault;
-            string strSchdeduleKey = NullDefault.StringDefault;
+            string strScheduleKey = NullDefault.StringDefault;
 
 			string[] strSplittedFileName, strnewSplitted;
 			strSplittedFileName = p_sExportMeterOutputFileName.Split('_');
@@ -1419,7 +1419,7 @@ namespace Welririx.MeterManagement.Water
 
 					if (strnewSplitted[1] != null)
 					{ 
-                        strSchdeduleKey = strnewSplitted[1].ToString();
+                        strScheduleKey = strnewSplitted[1].ToString();
 					}
 					sbMeterOutputFileName.Append(strRouteId + "_");
 				}
@@ -1429,14 +1429,14 @@ namespace Welririx.MeterManagement.Water
 			
 					if (strSplittedFileName[1] != null)
 					{ 
-                        strSchdeduleKey = strSplittedFileName[1].ToString();
+                        strScheduleKey = strSplittedFileName[1].ToString();
 					}
 				}				
 
 				// In the concatenated case the route ID is read but not added to the name.
 				sbMeterOutputFileName.Append(p_objReadingExportSchedule.ExportType);
 				sbMeterOutputFileName.Append(strSenderReceiverCode + p_objReadingExportSchedule.ReadingExportScheduleKey + "_");
-				sbMeterOutputFileName.Append(strSchdeduleKey);
+				sbMeterOutputFileName.Append(strScheduleKey);
 
 				strImportMeterOutputFile = sbMeterOutputFileName.ToString();
 
@@ -1541,12 +1541,12 @@ namespace Welririx.MeterManagement.Water
 		{
 			Result returnResult = Result.Success;
 			// Find ReadingImportSetup objects in the complist
-			IReadingImportSetup objReadingImpotSetup = CompList.GetByID(m_READINGIMPORTSETUP) as IReadingImportSetup;
+			IReadingImportSetup objReadingImportSetup = CompList.GetByID(m_READINGIMPORTSETUP) as IReadingImportSetup;
 			DataTable dtbImportFileTemplateData = null;
-			if(objReadingImpotSetup != null)
+			if(objReadingImportSetup != null)
 			{ 
 				// Call the function and fill the DataTable
-				returnResult += objReadingImpotSetup.GetConfigItems(m_NODETEMPLATE,  ref dtbImportFileTemplateData);
+				returnResult += objReadingImportSetup.GetConfigItems(m_NODETEMPLATE,  ref dtbImportFileTemplateData);
 				if(returnResult.IsSuccess && dtbImportFileTemplateData.Rows.Count > 0)
 				{
 					DropDownBox ddImportFileTemplateOption = FindControl(m_IMPORTFILETEMPLATEDropDownBox) as DropDownBox;
@@ -1664,9 +1664,9 @@ namespace Welririx.MeterManagement.Water
 							if(returnResult.IsSuccess)
 							{
 								//Check for the files or not...
-								bool boolIsShowImporFileLink;
-								returnResult += CheckForAllowingImportFileSelection(objReadingImportSchedule, p_bIsImportFirstTimeSchedule, out boolIsShowImporFileLink);
-								if(returnResult.IsSuccess && !boolIsShowImporFileLink)
+								bool boolIsShowImportFileLink;
+								returnResult += CheckForAllowingImportFileSelection(objReadingImportSchedule, p_bIsImportFirstTimeSchedule, out boolIsShowImportFileLink);
+								if(returnResult.IsSuccess && !boolIsShowImportFileLink)
 								{
 									gsRoutesToSchedule.Columns[m_SELECTIMPORTFILEGridColumn].HideAlways = true;
 								}
@@ -2094,7 +2094,7 @@ namespace Welririx.MeterManagement.Water
 
 						if(!p_objReadingImportSchedule.LatestReadingImportActivity.StartDateTime.Equals(NullDefault.DateTimeDefault) )
 						{
-                            lblRunDuration.Text += GetFormatedTime(new TimeSpan (p_objReadingImportSchedule.LatestReadingImportActivity.StopDateTime.Ticks 
+                            lblRunDuration.Text += GetFormattedTime(new TimeSpan (p_objReadingImportSchedule.LatestReadingImportActivity.StopDateTime.Ticks 
 															   - p_objReadingImportSchedule.LatestReadingImportActivity.StartDateTime.Ticks));
 						}
 						else
@@ -2419,16 +2419,16 @@ namespace Welririx.MeterManagement.Water
 															break;
 														}
 
-														string strDirectionPath = Converter.CastToString(gridRow.Cells[m_DIRECTORYPATHGridColumn].Value);
+														string strDirectoryPath = Converter.CastToString(gridRow.Cells[m_DIRECTORYPATHGridColumn].Value);
 														// Appends a backslash so file names can be appended
 														// to the folder directly. For example "D:\in"
 														// becomes "D:\in\", while "D:\in/" is kept.
-														if (!(strDirectionPath.EndsWith("\\") || strDirectionPath.EndsWith("/")))
+														if (!(strDirectoryPath.EndsWith("\\") || strDirectoryPath.EndsWith("/")))
 														{
-															strDirectionPath = strDirectionPath + "\\"; 
+															strDirectoryPath = strDirectoryPath + "\\"; 
 														}
 						
-														objReadingImportRoute.DirectoryPath = strDirectionPath;
+														objReadingImportRoute.DirectoryPath = strDirectoryPath;
 													}
 													else
 													{
@@ -2455,12 +2455,12 @@ namespace Welririx.MeterManagement.Water
 												{
 													if (!p_objReadingImportSchedule.ImportDirectoryPath.Equals(Converter.CastToString(gridRow.Cells[m_DIRECTORYPATHGridColumn].Value)))
 													{
-														string strDirectionPath = Converter.CastToString(gridRow.Cells[m_DIRECTORYPATHGridColumn].Value);
-														if (!(strDirectionPath.EndsWith("\\") || strDirectionPath.EndsWith("/")))
+														string strDirectoryPath = Converter.CastToString(gridRow.Cells[m_DIRECTORYPATHGridColumn].Value);
+														if (!(strDirectoryPath.EndsWith("\\") || strDirectoryPath.EndsWith("/")))
 														{
-															strDirectionPath = strDirectionPath + "\\"; 
+															strDirectoryPath = strDirectoryPath + "\\"; 
 														}
-														objReadingImportRoute.DirectoryPath = strDirectionPath;
+														objReadingImportRoute.DirectoryPath = strDirectoryPath;
 													}
 													objReadingImportRoute.ImportFileName = Converter.CastToString(gridRow.Cells[m_IMPORTFILENAMEGridColumn].Value);
 													objReadingImportRoute.CycleImportType = cycleImportType == CycleImportType.None ? CycleImportType.Import : cycleImportType; 
@@ -2747,7 +2747,7 @@ namespace Welririx.MeterManagement.Water
 		/// Formats a span as "H hr M min S sec". Absolute values are used, so a stop time earlier
 		/// than the start still gives a positive duration.
 		/// </summary>
-		private string GetFormatedTime(TimeSpan p_TS)
+		private string GetFormattedTime(TimeSpan p_TS)
 		{
             StringBuilder strDuration = new StringBuilder();
             strDuration.Append(Converter.CastToInt(Math.Abs(p_TS.TotalHours)) + " hr ");

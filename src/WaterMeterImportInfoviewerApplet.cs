@@ -459,10 +459,9 @@ namespace Welririx.MeterManagement.Water
 					// Adding rows to the Datatable.
 					foreach(IReadingImportActivity objReadingImportActivity in objReadingImportSchedule.ReadingImportActivities)
 					{
-						DateTime startDateTime = objReadingImportActivity.StartDateTime;
 						// The latest activity is excluded by comparing start times. Any earlier
 						// activity with exactly the same StartDateTime would be left out as well.
-						if(!startDateTime.Equals(objReadingImportSchedule.LatestReadingImportActivity.StartDateTime))
+						if(!objReadingImportActivity.StartDateTime.Equals(objReadingImportSchedule.LatestReadingImportActivity.StartDateTime))
 						{
 							gsdtRerunHistory.Rows.Add(
 
@@ -614,11 +613,8 @@ namespace Welririx.MeterManagement.Water
 									// gcReadingImportRouteDetailKey from either grid.
 									DataTable gsdtlastRerunDetail = CreateRoutesDataTable();
 
-									double doubleConsumpation = NullDefault.DoubleDefault;
 									foreach(IReadingImportRouteDetail objReadingImportRouteDetail in objReadingImportRouteDetailCollection)
 									{
-										doubleConsumpation = objReadingImportRouteDetail.Consumption;
-
 										gsdtlastRerunDetail.Rows.Add(
 											objReadingImportRouteDetail.Route.RouteKey,
 											objReadingImportRouteDetail.Route.RouteId,
@@ -628,7 +624,7 @@ namespace Welririx.MeterManagement.Water
 											objReadingImportRouteDetail.Status,
 											objReadingImportRouteDetail.ImportedMeters,
 											objReadingImportRouteDetail.ExceptionMeters,
-											doubleConsumpation, 
+											objReadingImportRouteDetail.Consumption, 
 											"Import File",
 											objReadingImportRouteDetail.IsExcludedFromImport,
 											objReadingImportRouteDetail.ReadingImportRoute.IsRerunAllowed,
@@ -1405,21 +1401,20 @@ namespace Welririx.MeterManagement.Water
             string strRouteId = NullDefault.StringDefault;
             string strScheduleKey = NullDefault.StringDefault;
 
-			string[] strSplittedFileName, strnewSplitted;
+			string[] strSplittedFileName;
 			strSplittedFileName = p_sExportMeterOutputFileName.Split('_');
 			if(strSplittedFileName[0] != null)
 			{
 				if(!p_objReadingExportSchedule.IsConcatRoutesToOneFile)
 				{
-					strnewSplitted = p_sExportMeterOutputFileName.Split('_');
-					if (strnewSplitted[0] != null)
+					if (strSplittedFileName[0] != null)
 					{
-                        strRouteId = strnewSplitted[0].ToString();
+                        strRouteId = strSplittedFileName[0].ToString();
 					}
 
-					if (strnewSplitted[1] != null)
+					if (strSplittedFileName[1] != null)
 					{ 
-                        strScheduleKey = strnewSplitted[1].ToString();
+                        strScheduleKey = strSplittedFileName[1].ToString();
 					}
 					sbMeterOutputFileName.Append(strRouteId + "_");
 				}
@@ -1602,14 +1597,10 @@ namespace Welririx.MeterManagement.Water
 						ArrayList alIncludedRouteKeys = new ArrayList();
 						string strExportFileName = NullDefault.StringDefault;
 						string strImportFileLinkText = NullDefault.StringDefault;
-						double doubleConsumption = NullDefault.DoubleDefault;
 
 						// Adding rows to the Datatable.
 						foreach(IReadingImportRoute objReadingImportRoute in objReadingImportSchedule.ReadingImportRoutes)
 						{
-							//Pick consumption, its independent of conditions
-							doubleConsumption = objReadingImportRoute.LatestReadingImportRouteDetail.Consumption;
-
 							// For self imports strExportFileName is never set, so every row gets
 							// the value it was declared with.
 							if(!objReadingImportSchedule.IsSelfImport)
@@ -1641,7 +1632,7 @@ namespace Welririx.MeterManagement.Water
 								objReadingImportRoute.LatestReadingImportRouteDetail.Status,
 								objReadingImportRoute.LatestReadingImportRouteDetail.ImportedMeters,
 								objReadingImportRoute.LatestReadingImportRouteDetail.ExceptionMeters,
-								doubleConsumption, 
+								objReadingImportRoute.LatestReadingImportRouteDetail.Consumption, 
 								strImportFileLinkText, 
 								objReadingImportRoute.IsExcludeFromImport,
 								objReadingImportRoute.IsRerunAllowed, 
@@ -1953,8 +1944,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					ImportMeterStatus importmeterstatus = p_objReadingImportSchedule.LatestReadingImportActivity.Status;
-					switch(importmeterstatus)
+					switch(p_objReadingImportSchedule.LatestReadingImportActivity.Status)
 					{
 						case ImportMeterStatus.Scheduled:
 							lblCurrentStatusValue.Text = Converter.CastToString(ImportMeterStatus.Scheduled) + "<br/>";

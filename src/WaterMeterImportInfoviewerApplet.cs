@@ -209,7 +209,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+					returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 						"ReadingImportSetup component is NULL in" + " SetDefaultvalues().");
 				}
 				if(returnResult.IsSuccess)
@@ -223,7 +223,7 @@ namespace Welririx.MeterManagement.Water
 					}
 					else
 					{
-						returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+						returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 							"ReadingImportSchedule component is NULL in" + " SetDefaultvalues().");
 					}
 				}
@@ -266,7 +266,7 @@ namespace Welririx.MeterManagement.Water
 						}
 						else
 						{
-							returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+							returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 								"Null object ReadingExportSchedule in" + " CompList in InitView().");
 						}
 
@@ -279,7 +279,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					returnResult += new Result(this, (long)AppletResultCodes.INVALIDKey, ResultSeverity.Error, 
+					returnResult += new Result(this, AppletResultCodes.INVALIDKey, ResultSeverity.Error, 
 						"Reading Import Schedule Key NOT FOUND in" + " InitView()."); 
 				}
 			}
@@ -326,7 +326,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this,(long) AppletResultCodes.INVALIDKey, ResultSeverity.Error,
+				returnResult += new Result(this,AppletResultCodes.INVALIDKey, ResultSeverity.Error,
 					"Invalid ReadingImportScheduleKey in InfoNextButtonClicked().");
 			}
 
@@ -371,7 +371,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this,(long) AppletResultCodes.INVALIDKey, ResultSeverity.Error,
+				returnResult += new Result(this,AppletResultCodes.INVALIDKey, ResultSeverity.Error,
 					"Invalid p_objReadingImportScheduleKey in" + " InfoPreviousButtonClicked().");
 			}
 
@@ -489,14 +489,14 @@ namespace Welririx.MeterManagement.Water
 						}
 						else
 						{
-							returnResult += new Result(this, (long)AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Unable to find Grid Control named " 
+							returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Unable to find Grid Control named " 
 								+ m_IMPORTPROCESSHISTORYGrid + " in OnClickRerunHistoryTab()."); 
 						}
 					}
 				}
 				else
 				{
-					returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+					returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 						"Null object ReadingExportSchedule in" + " Complist in OnClickRerunHistoryTab().");
 				}
 			}
@@ -556,7 +556,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+					returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 						"Null object ReadingImportSchedule in" + " CompList in OnClickRerunRoutesGridTab().");
 				}
 			}
@@ -645,39 +645,39 @@ namespace Welririx.MeterManagement.Water
 									}
 									else
 									{
-										returnResult += new Result(this, (long)AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Unable to find Grid named " 
+										returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Unable to find Grid named " 
 											+ m_RERUNROUTESHISTORYGrid + " in onActivitySelectShowImportRouteDetails()."); 
 									}
 								}
 								catch(Exception err)
 								{
-									returnResult += new Result(this,(long) AppletResultCodes.FAILEDOperation, ResultSeverity.Error, 
+									returnResult += new Result(this,AppletResultCodes.FAILEDOperation, ResultSeverity.Error, 
 										err.Message + " in" + " onActivitySelectShowImportRouteDetails().");
 		
 								}
 							}
 							else
 							{
-								returnResult += new Result(this, (long) AppletResultCodes.FAILEDLoad, ResultSeverity.Error,
+								returnResult += new Result(this, AppletResultCodes.FAILEDLoad, ResultSeverity.Error,
 									"Unable to load ReadingImportRouteDetailCollection object in" + " onActivitySelectShowImportRouteDetails().");
 							}
 						}
 						else
 						{
-							returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+							returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 								"Unalbe to create object of objReadingExportRouteDetailCollection in" + " onActivitySelectShowImportRouteDetails().");
 						}
 					}
 					else
 					{
-						returnResult += new Result(this,(long) AppletResultCodes.INVALIDKey, ResultSeverity.Error,
+						returnResult += new Result(this,AppletResultCodes.INVALIDKey, ResultSeverity.Error,
 							"InValid ReadingExportActivityKey in" + " onActivitySelectShowImportRouteDetails().");  
 					}
 				}
 			}
 			else
 			{
-				returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Unable to find GridState named gsScheduledExportHistory in" 
+				returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Unable to find GridState named gsScheduledExportHistory in" 
 					+ " onActivitySelectShowImportRouteDetails().");
 			}
 			return returnResult;
@@ -698,7 +698,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+				returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 					"Unable to find GridState named gsRoutes in" + " OnClickDeSelectedRoutesToSchedule()");
 			}
 			return returnResult;
@@ -725,7 +725,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+				returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 					"Null object ReadingExportSchedule in" + " CompList in OnClickOpenImportFilePopup().");
 			}
 
@@ -758,7 +758,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+				returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 					"Unable to find GridState named gsRoutes in" + " OnClickSelectRoutesToSchedule()");
 			}
 
@@ -918,13 +918,13 @@ namespace Welririx.MeterManagement.Water
 							}
 							catch(Exception err)
 							{
-								returnResult += new Result(this, (long) AppletResultCodes.FAILEDOperation, ResultSeverity.Error, 
+								returnResult += new Result(this, AppletResultCodes.FAILEDOperation, ResultSeverity.Error, 
 									err.Message + " in OnCloseImportFilePopup()");
 							}
 						}
 						else
 						{
-							returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+							returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 								"Null object ReadingExportSchedule in" + " CompList in OnCloseImportFilePopup().");
 						}
 					}
@@ -932,7 +932,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+					returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 						"Unable to find GridState in OnCloseImportFilePopup()");
 				}
 
@@ -965,7 +965,7 @@ namespace Welririx.MeterManagement.Water
 					}
 					else
 					{
-						returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+						returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 							"Null object ReadingImportSchedule in" + " CompList in OnConfirmDeleteImportSchedule().");
 					}
 				}
@@ -1040,7 +1040,7 @@ namespace Welririx.MeterManagement.Water
 					}
 					else
 					{
-						returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+						returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 							"Null object ReadingExportSchedule in" + " CompList in OnReScheduleImport().");
 					}
 				}
@@ -1103,7 +1103,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					returnResult += new Result(this, (long)AppletResultCodes.NULLComponent, ResultSeverity.Error, "Null object ReadingImportSetup in CheckForAllowingImportFileSelection()." );
+					returnResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "Null object ReadingImportSetup in CheckForAllowingImportFileSelection()." );
 				}
 				// The route check is skipped when the setup lookup failed, so a missing setup
 				// reports an error instead of a partly decided visibility.
@@ -1143,7 +1143,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this, (long)AppletResultCodes.NULLComponent, ResultSeverity.Error, 
+				returnResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, 
 					"AlphaNumericPattern is NULL in CheckSpecialCharacters()");
 			}
 			return returnResult;
@@ -1190,7 +1190,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+				returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 					"Unable to find EditBox control named ebScheduleStartDateTime in" 
 					+" DisableAndHideScheduleRunRerunControls()");
 			}
@@ -1202,7 +1202,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+				returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 					"Unable to find button control named btnReschedule in"
 					+" DisableAndHideScheduleRunRerunControls()");
 			}
@@ -1213,7 +1213,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+				returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 					"Unable to find button control named btnRerun in"
 					+" DisableAndHideScheduleRunRerunControls()");
 			}
@@ -1409,22 +1409,22 @@ namespace Welririx.MeterManagement.Water
 				{
 					if (strSplittedFileName[0] != null)
 					{
-                        strRouteId = strSplittedFileName[0].ToString();
+                        strRouteId = strSplittedFileName[0];
 					}
 
 					if (strSplittedFileName[1] != null)
 					{ 
-                        strScheduleKey = strSplittedFileName[1].ToString();
+                        strScheduleKey = strSplittedFileName[1];
 					}
 					sbMeterOutputFileName.Append(strRouteId + "_");
 				}
 				else
 				{
-                    strRouteId = strSplittedFileName[0].ToString();
+                    strRouteId = strSplittedFileName[0];
 			
 					if (strSplittedFileName[1] != null)
 					{ 
-                        strScheduleKey = strSplittedFileName[1].ToString();
+                        strScheduleKey = strSplittedFileName[1];
 					}
 				}				
 
@@ -1453,13 +1453,13 @@ namespace Welririx.MeterManagement.Water
 				returnResult += objReadingImportSchedule.LoadByKey();
 				if(!returnResult.IsSuccess)
 				{
-					returnResult += new Result(this, (long) AppletResultCodes.FAILEDLoad, ResultSeverity.Error,
+					returnResult += new Result(this, AppletResultCodes.FAILEDLoad, ResultSeverity.Error,
 						"Unable to load ReadingImportSchedule record in" + " LoadReadingImportSchedule().");
 				}
 			}
 			else
 			{
-				returnResult += new Result(this, (long) AppletResultCodes.NULLComponent, ResultSeverity.Error, 
+				returnResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, 
 					"Null object ReadingImportSchedule in CompList in LoadReadingImportSchedule()."); 
 			}
 			return returnResult;
@@ -1489,7 +1489,7 @@ namespace Welririx.MeterManagement.Water
                 else
                 {
                     returnResult = new Result(this,
-                        (long)AppletResultCodes.NULLComponent, ResultSeverity.Error,
+                        AppletResultCodes.NULLComponent, ResultSeverity.Error,
                         "ReadingImportSetups component is NULL in LoadExportOptions().");
                 }
                 // Reached only when the collection was created, because the else branch above sets
@@ -1516,14 +1516,14 @@ namespace Welririx.MeterManagement.Water
                 }
                 else
                 {
-                    returnResult += new Result(this, (long)AppletResultCodes.FAILEDLoad,
+                    returnResult += new Result(this, AppletResultCodes.FAILEDLoad,
                         ResultSeverity.Error, "Unable to loadReadingImportSetupCollection in" +
                         " LoadReadingImportSetup().");
                 }
             }
             else
             {
-                returnResult = new Result(this, (long)AppletResultCodes.NULLComponent, ResultSeverity.Error,
+                returnResult = new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error,
                     "Null component ReadingImportSetup in LoadReadingImportSetup().");
             }
             return returnResult;
@@ -1559,14 +1559,14 @@ namespace Welririx.MeterManagement.Water
 					}
 					else
 					{
-						returnResult += new Result(this, (long)AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Unable to find DropDownBox Control named " 
+						returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Unable to find DropDownBox Control named " 
 							+ m_IMPORTFILETEMPLATEDropDownBox + " in PopulateImportTemplateFileDropDownBox()"); 
 					}
 				}
 			}
 			else
 			{
-				returnResult += new Result(this, (long)AppletResultCodes.NULLComponent, ResultSeverity.Error, "Unable to create object of ReadingImportSetup in" +
+				returnResult += new Result(this, AppletResultCodes.NULLComponent, ResultSeverity.Error, "Unable to create object of ReadingImportSetup in" +
 					" PopulateImportTemplateFileDropDownBox()"); 
 			}
 
@@ -1697,19 +1697,19 @@ namespace Welririx.MeterManagement.Water
 					}
 					catch(Exception err)
 					{
-						returnResult += new Result(this,(long) AppletResultCodes.FAILEDOperation, ResultSeverity.Error,
+						returnResult += new Result(this,AppletResultCodes.FAILEDOperation, ResultSeverity.Error,
 							err.Message + " in" + " PopulateRoutesToScheduleGrid().");
 					}					
 				}
 				else
 				{
-					returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+					returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 						"Null object objReadingExportRouteDetails in" + " Complist in PopulateRoutesToScheduleGrid().");
 				}						
 			}
 			else
 			{
-				returnResult += new Result(this, (long)AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Unable to find Grid Control named " 
+				returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, "Unable to find Grid Control named " 
 					+ m_ROUTESTOSCHEDULEGrid + " in PopulateRoutesToScheduleGrid()."); 
 			}
 			return returnResult;
@@ -1764,7 +1764,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+					returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 						"Null object ReadingImportSchedule in" + " CompList in RenderImportOptionsTab().");
 				}
 			}
@@ -1836,7 +1836,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					returnResult += new Result(this,(long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error,
+					returnResult += new Result(this,AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error,
 						"Unable to find TabPane control named tpRerunRoutes in" + " RenderImportSummarySection()");
 				}
 			}
@@ -1875,14 +1875,14 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+					returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 						"Unable to find label control named lblImportedMetersValue in" 
 						+" RenderMetersDetail()");
 				}
 			}
 			else
 			{
-				returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+				returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 					"Unable to find label control named lblImportedMeters in" 
 					+" RenderMetersDetail()");
 			}
@@ -1909,14 +1909,14 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+					returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 						"Unable to find label control named lblExceptionMetersValue in" 
 						+" RenderMetersDetail()");
 				}
 			}
 			else
 			{
-				returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+				returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 					"Unable to find label control named lblExceptionMeters in" 
 					+" RenderMetersDetail()");
 			}
@@ -1979,7 +1979,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+				returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 					"Unable to find label control named lblCurrentStatusValue in" 
 					+" RenderRerunProcessCurrentStatus()");
 			}
@@ -2022,7 +2022,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+					returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 						"Null object ReadingImportSchedule in" + " CompList in RenderRerunRoutesTab().");
 				}
 			}
@@ -2053,7 +2053,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+				returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 					"Null object ReadingImportSchedule in" + " CompList in RenderRoutesTab().");
 			}
 			return returnResult;
@@ -2101,7 +2101,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+				returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 					"Unable to find label control named lblRunDuration in" 
 					+" RenderRunNoDurationAndMetersDetail()");
 			}
@@ -2116,7 +2116,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+					returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 						"Unable to find label control named lblRunCounterValue in" 
 						+" RenderRunNoDurationAndMetersDetail()");
 				}
@@ -2126,7 +2126,7 @@ namespace Welririx.MeterManagement.Water
 				}
 				else
 				{
-					returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+					returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 						"Unable to find label control named lblRerunCounterValue in" 
 						+" RenderRunNoDurationAndMetersDetail()");
 				}
@@ -2251,7 +2251,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this,(long) AppletResultCodes.NULLComponent, ResultSeverity.Error,
+				returnResult += new Result(this,AppletResultCodes.NULLComponent, ResultSeverity.Error,
 					"Null object ReadingImportSetup in" + " CompList in OnReScheduleImport().");
 			}
 			return returnResult;
@@ -2280,7 +2280,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult = new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+				returnResult = new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 					"Unable to find Grid control named gsScheduledExportHistory" + " in SelectRerunActivityKeyForMetersDetail().");
 			}
 
@@ -2310,7 +2310,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult = new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+				returnResult = new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 					"Unable to find Grid control named " + p_sGridID + " in SelectRerunRouteDetailKeyForMetersDetail().");
 			}
 
@@ -2337,7 +2337,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+				returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 					"Unable to find CheckBox control named chkConcatenateRoutesToOneFile" + " in SetLeftStyleAndHideControls().");
 			}			
 			
@@ -2490,7 +2490,7 @@ namespace Welririx.MeterManagement.Water
 			}
 			else
 			{
-				returnResult += new Result(this, (long) AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
+				returnResult += new Result(this, AppletResultCodes.NOTFOUNDControl, ResultSeverity.Error, 
 					"Unable to find GridState control named gsRoutes in" + " SetReadingImportRoutesToSchedule()");
 			}
 			return returnResult;
@@ -2682,7 +2682,7 @@ namespace Welririx.MeterManagement.Water
 					}
 					catch(Exception err )
 					{
-						returnResult += new Result(this, (long) AppletResultCodes.FAILEDOperation, ResultSeverity.Error, 
+						returnResult += new Result(this, AppletResultCodes.FAILEDOperation, ResultSeverity.Error, 
 							err.Message + " in DisableControls()."); 
 					}
 				}

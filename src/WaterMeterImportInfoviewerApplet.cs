@@ -2665,19 +2665,19 @@ namespace Welririx.MeterManagement.Water
 		{
 			Result returnResult = Result.Success;
 			
-			foreach(string strGroupAreaIDs in p_objGroupAreaIDs)
+			foreach(string strGroupAreaID in p_objGroupAreaIDs)
 			{
 				// Fetch the object of the Group Area controls.
-				GroupArea currentGroupArea = FindControl(strGroupAreaIDs)  as GroupArea ;
+				GroupArea currentGroupArea = FindControl(strGroupAreaID)  as GroupArea ;
 				if(currentGroupArea != null)
 				{
 					// Enumerate the controls inside a group area control.
 					try
 					{
-						System.Collections.IEnumerator idDictionaryEnum = currentGroupArea.Controls.GetEnumerator();
-						while( idDictionaryEnum.MoveNext() )
+						System.Collections.IEnumerator controlsEnum = currentGroupArea.Controls.GetEnumerator();
+						while( controlsEnum.MoveNext() )
 						{
-							returnResult += DisableInnerControls(idDictionaryEnum , p_bIsEnabled);
+							returnResult += DisableInnerControls(controlsEnum , p_bIsEnabled);
 						}
 					}
 					catch(Exception err )
@@ -2695,36 +2695,36 @@ namespace Welririx.MeterManagement.Water
 		/// boxes, drop-downs, check boxes or radio buttons are affected. The p_bIsEnabled value is
 		/// not used, since the command always passes false.
 		/// </summary>
-		private Result DisableInnerControls(System.Collections.IEnumerator p_idDictionaryEnum, bool p_bIsEnabled)
+		private Result DisableInnerControls(System.Collections.IEnumerator p_controlsEnum, bool p_bIsEnabled)
 		{
 			Result returnResult = Result.Success;
-			if(p_idDictionaryEnum.Current is EditBox)
+			if(p_controlsEnum.Current is EditBox)
 			{
-				EditBox currentEditBox = p_idDictionaryEnum.Current as EditBox;
+				EditBox currentEditBox = p_controlsEnum.Current as EditBox;
 				if(currentEditBox != null)
 				{
 					returnResult += Page.AddCommand(new CmdSetControlAttribute(currentEditBox.ClientID, "enabled", false));
 				}
 			}
-			else if(p_idDictionaryEnum.Current is DropDownBox)
+			else if(p_controlsEnum.Current is DropDownBox)
 			{
-				DropDownBox currentDDBox =  p_idDictionaryEnum.Current as DropDownBox; 
+				DropDownBox currentDDBox =  p_controlsEnum.Current as DropDownBox; 
 				if(currentDDBox != null)
 				{
 					returnResult +=Page.AddCommand(new CmdSetControlAttribute(currentDDBox.ClientID, "enabled", false));
 				}
 			}
-			else if(p_idDictionaryEnum.Current is CheckBox)
+			else if(p_controlsEnum.Current is CheckBox)
 			{
-				CheckBox currentChkBox  = p_idDictionaryEnum.Current as CheckBox;
+				CheckBox currentChkBox  = p_controlsEnum.Current as CheckBox;
 				if(currentChkBox != null)
 				{
 					returnResult +=Page.AddCommand(new CmdSetControlAttribute(currentChkBox.ClientID, "enabled", false));
 				}
 			}
-			else if(p_idDictionaryEnum.Current is RadioButton)
+			else if(p_controlsEnum.Current is RadioButton)
 			{
-				RadioButton currentRadioButton = p_idDictionaryEnum.Current as RadioButton;
+				RadioButton currentRadioButton = p_controlsEnum.Current as RadioButton;
 				if(currentRadioButton != null)
 				{
 					returnResult +=Page.AddCommand(new CmdSetControlAttribute(currentRadioButton.ClientID, "enabled", false));

@@ -1136,10 +1136,10 @@ namespace Welririx.MeterManagement.Water
 			Result returnResult = Result.Success;
 			p_bHasSpecialCharacter = NullDefault.BoolDefault;
 
-			Regex AlphaNumericPattern = new Regex(@"[^a-zA-Z0-9]");
-			if(AlphaNumericPattern != null)
+			Regex SpecialCharacterPattern = new Regex(@"[^a-zA-Z0-9]");
+			if(SpecialCharacterPattern != null)
 			{
-				p_bHasSpecialCharacter = AlphaNumericPattern.IsMatch(p_sToCheck);			
+				p_bHasSpecialCharacter = SpecialCharacterPattern.IsMatch(p_sToCheck);			
 			}
 			else
 			{
@@ -2674,10 +2674,10 @@ namespace Welririx.MeterManagement.Water
 					// Enumerate the controls inside a group area control.
 					try
 					{
-						System.Collections.IEnumerator controlsEnum = currentGroupArea.Controls.GetEnumerator();
-						while( controlsEnum.MoveNext() )
+						System.Collections.IEnumerator objControlEnumerator = currentGroupArea.Controls.GetEnumerator();
+						while( objControlEnumerator.MoveNext() )
 						{
-							returnResult += DisableInnerControls(controlsEnum , p_bIsEnabled);
+							returnResult += DisableInnerControls(objControlEnumerator , p_bIsEnabled);
 						}
 					}
 					catch(Exception err )
@@ -2695,36 +2695,36 @@ namespace Welririx.MeterManagement.Water
 		/// boxes, drop-downs, check boxes or radio buttons are affected. The p_bIsEnabled value is
 		/// not used, since the command always passes false.
 		/// </summary>
-		private Result DisableInnerControls(System.Collections.IEnumerator p_controlsEnum, bool p_bIsEnabled)
+		private Result DisableInnerControls(System.Collections.IEnumerator p_objControlEnumerator, bool p_bIsEnabled)
 		{
 			Result returnResult = Result.Success;
-			if(p_controlsEnum.Current is EditBox)
+			if(p_objControlEnumerator.Current is EditBox)
 			{
-				EditBox currentEditBox = p_controlsEnum.Current as EditBox;
+				EditBox currentEditBox = p_objControlEnumerator.Current as EditBox;
 				if(currentEditBox != null)
 				{
 					returnResult += Page.AddCommand(new CmdSetControlAttribute(currentEditBox.ClientID, "enabled", false));
 				}
 			}
-			else if(p_controlsEnum.Current is DropDownBox)
+			else if(p_objControlEnumerator.Current is DropDownBox)
 			{
-				DropDownBox currentDDBox =  p_controlsEnum.Current as DropDownBox; 
+				DropDownBox currentDDBox =  p_objControlEnumerator.Current as DropDownBox; 
 				if(currentDDBox != null)
 				{
 					returnResult +=Page.AddCommand(new CmdSetControlAttribute(currentDDBox.ClientID, "enabled", false));
 				}
 			}
-			else if(p_controlsEnum.Current is CheckBox)
+			else if(p_objControlEnumerator.Current is CheckBox)
 			{
-				CheckBox currentChkBox  = p_controlsEnum.Current as CheckBox;
+				CheckBox currentChkBox  = p_objControlEnumerator.Current as CheckBox;
 				if(currentChkBox != null)
 				{
 					returnResult +=Page.AddCommand(new CmdSetControlAttribute(currentChkBox.ClientID, "enabled", false));
 				}
 			}
-			else if(p_controlsEnum.Current is RadioButton)
+			else if(p_objControlEnumerator.Current is RadioButton)
 			{
-				RadioButton currentRadioButton = p_controlsEnum.Current as RadioButton;
+				RadioButton currentRadioButton = p_objControlEnumerator.Current as RadioButton;
 				if(currentRadioButton != null)
 				{
 					returnResult +=Page.AddCommand(new CmdSetControlAttribute(currentRadioButton.ClientID, "enabled", false));
